@@ -1,0 +1,10 @@
+/// <summary>
+/// Action lifecycle: waiting, starting, running, then finished.
+/// </summary>
+public enum ActionState
+{
+    standby,
+    begin,
+    inProgress,
+    end
+}

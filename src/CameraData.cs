@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CameraData : MonoBehaviour
+{
+   public CameraType m_cameraType;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DialogueData : MonoBehaviour
+{
+
+    public DialogueData()
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The value type a flag holds: string, integer, or boolean.
+/// </summary>
+public enum FlagType
+{
+    String,
+    Integer,
+    Boolean,
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Layer : MonoBehaviour
+{
+    public LayerType m_layerType;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TrigerredSpawnPoint : SpawnPoint
+{
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        Debug.Log("triggerenterdebug");
+
+        Interact(null);
+    }
+}
