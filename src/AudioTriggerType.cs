@@ -5,5 +5,6 @@ public enum AudioTriggerType
 {
     NULL,
     SFX,
-    BGM
+    BGM,
+    Stop
 }

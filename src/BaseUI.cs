@@ -20,7 +20,7 @@ public class BaseUI : MonoBehaviour, IInteractable
             Singleton<DialogueMgr>.Instance.EndDialogueHandler += EndDialogueDelegate;
 
         // enable prompt only if camera is not animating
-        if (Singleton<CameraMgr>.Instance.m_activeCameraType == CameraMgr.CameraType.MAIN_CAMERA && !Singleton<DialogueUIMgr>.Instance.IsCutsceneActive)
+        if (Singleton<CameraMgr>.Instance.m_activeCameraType == CameraType.PlayerFollowCamera && !Singleton<DialogueUIMgr>.Instance.IsCutsceneActive)
         {
             uiCanvas.ShowPrompt(promptType, true);
         }

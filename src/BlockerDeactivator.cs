@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public enum ConditionType {Default, AfterQuest, FlagCondition}
-
 public class BlockerDeactivator : MonoBehaviour
 {
     public ConditionType m_conditionType;

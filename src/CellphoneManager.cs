@@ -1,5 +1,4 @@
 using UnityEngine;
-using Tortetor.FrameSystem;
 
 public class CellphoneManager : MonoBehaviour
 {

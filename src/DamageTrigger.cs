@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public enum TriggerType { NPC, InfiniteNPC, MainCharacter }
-
 public class AICountStarter : MonoBehaviour
 {
     public TriggerType m_type;                  // Set enum type of Damage Trigger

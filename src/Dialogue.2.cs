@@ -1,21 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class Dialogue : MonoBehaviour
+public partial class Dialogue : MonoBehaviour
 {
-    [SerializeField]
-    protected string m_objectID;
-
-    protected DialogueUIold m_dialogueUI;
-
-    //this type of dialogue is rewritten everytime it is requested.
-    protected List<string> m_lines;
-
     protected int m_currentLine;
-
-    //these variables store the strings being sent to and from markup objects
-    protected string m_annotation;
-    
 
     protected void Start()
     {
@@ -32,42 +20,8 @@ public class Dialogue : MonoBehaviour
 
     }
 
-    //returns current dialogue block if not end of list
-    protected string GetCurrentLine()
-    {
-        if (m_currentLine < m_lines.Count)
-        {
-            string rawText = m_lines[m_currentLine++];
-
-            //Create a delimeter and get Tokens from the returned string
-            char[] delimiters = { '[', ']' };
-            string[] markupObjects = rawText.Split(delimiters);
-
-            bool bEx = false;
-            foreach (string s in markupObjects)
-            {
-                if (bEx)
-                {
-                    m_annotation = s;
-                    UpdateText(m_annotation);
-                }
-
-                bEx = !bEx;
-            }
-            return rawText.Split('[')[0];
-        }
-        else
-            return string.Empty;
-    }
-
     public void LoadText(string text)
     {
         m_objectID = text;
-    }
-
-    void UpdateText(string text)
-    {
-        Singleton<DiaryUI>.Instance.UpdateText(text);
-
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public abstract class Dialogue : MonoBehaviour
+public abstract partial class Dialogue : MonoBehaviour
 {
     #region fields
 

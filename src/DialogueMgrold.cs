@@ -26,7 +26,7 @@ public class DialogueMgrold : Singleton<DialogueMgrold>
     private List<DialogueUIold> DialogueBoxList = new List<DialogueUIold>();
 
     private DialogueConvo m_diaConvoo;
-    private DialogTest m_diaConvo;
+    private DialogueConvo m_diaConvo;
 
     private void Awake()
     {
@@ -36,7 +36,7 @@ public class DialogueMgrold : Singleton<DialogueMgrold>
     {
         m_currentBlockID = string.Empty;
         m_dialogueActive = false;
-        m_diaConvo = GetComponent<DialogTest>();
+        m_diaConvo = GetComponent<DialogueConvo>();
     }
 
     public void AddDialogueBox(DialogueUIold dialogue)

@@ -14,14 +14,14 @@ public class DocksCutScene : MonoBehaviour
     void Update()
     {
         // Landlady Cutscene Flag
-        if (Singleton<DialogueSystem.DialogueMgr>.Instance.GetFlagValue("LandladyCutScene") == 1 && runUpdate)
+        if ((int)Singleton<DialogueSystem.DialogueMgr>.Instance.GetFlagValue("LandladyCutScene") == 1 && runUpdate)
         {
             runUpdate = false;
             SequenceStart();
         }
 
         // After quest
-        if (Singleton<DialogueSystem.DialogueMgr>.Instance.GetFlagValue("Quest") == 1)
+        if ((int)Singleton<DialogueSystem.DialogueMgr>.Instance.GetFlagValue("Quest") == 1)
         {
             PauseGame.StartScreenPause = false;
             m_docB.SetActive(false);

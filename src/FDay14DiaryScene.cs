@@ -9,7 +9,7 @@ public class FDay14DiaryScene : BaseUI
     public Interactor m_momo;
     private void Update()
     {
-        if(runUpdate && Singleton<DialogueSystem.DialogueMgr>.Instance.GetFlagValue("Photo") == 1)
+        if(runUpdate && (int)Singleton<DialogueSystem.DialogueMgr>.Instance.GetFlagValue("Photo") == 1)
         {
             runUpdate = false;
             Singleton<TransitionMgr>.Instance.PlayFadeOut();

@@ -13,7 +13,7 @@ public class FDay20EatFoodScene : BaseUI
 
     private void Update()
     {
-        if (runUpdate && Singleton<DialogueSystem.DialogueMgr>.Instance.GetFlagValue("EatFood") == 1)
+        if (runUpdate && (int)Singleton<DialogueSystem.DialogueMgr>.Instance.GetFlagValue("EatFood") == 1)
         {
             runUpdate = false;
             Singleton<TransitionMgr>.Instance.PlayFadeOut();

@@ -1,7 +1,6 @@
 using System.IO;
 using UnityEngine;
 
-//not yet fully implemented 
 public class FileWriter : Singleton<FileReader>
 {
     private string readPath;
@@ -12,10 +11,13 @@ public class FileWriter : Singleton<FileReader>
 
     public void ClearTextFile(string path)
     {
+        File.WriteAllText(readPath + path, string.Empty);
     }
     public void WriteLine(string text, string path)
     {
-        StreamWriter writer = new StreamWriter(readPath + path);
+        StreamWriter writer = new StreamWriter(readPath + path, true);
+        writer.WriteLine(text);
+        writer.Close();
     }
 
 }

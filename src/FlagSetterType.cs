@@ -15,4 +15,5 @@ public enum FlagSetterType
     University = 16,
     AllObjects = 99,
     ALL = 100,
+    Bridge,
 }

@@ -1,8 +1,6 @@
 using DialogueSystem;
 using UnityEngine;
 
-public enum TransitionType {left, right, down, up}
-
 public class LocationSetter : MonoBehaviour
 {
     public TransitionType transitionType;

@@ -1,13 +1,6 @@
 using DialogueSystem;
 using UnityEngine;
 
-public enum ConditionType
-{
-    Default,
-    AfterQuest,
-    FlagCondition
-}
-
 public class ObjectActivator : MonoBehaviour
 {
     public ConditionType m_conditionType;

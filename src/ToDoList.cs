@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using System.Linq;
 using DialogueSystem;
-using Tortetor.FrameSystem;
 
 
 [Serializable]
@@ -18,7 +17,7 @@ public class ToDoListManager : MonoBehaviour {
 
     public List<ToDo> ToDoList;
     public GameObject Notif;
-    public Text ToDoText;
+    public UnityEngine.UI.Text ToDoText;
 
     RectTransform todoRectTrans;
 

@@ -34,4 +34,9 @@ public class WDay11GraveScene : BaseUI
         PauseGame.Paused = false;
         Invoke("DisableSelf", 0.2f);
     }
+
+    void DisableSelf()
+    {
+        this.gameObject.SetActive(false);
+    }
 }

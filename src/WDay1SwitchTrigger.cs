@@ -1,7 +1,5 @@
 using DialogueSystem;
-using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 public class WDay1SwitchTrigger : MonoBehaviour
 {

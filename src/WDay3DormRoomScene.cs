@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DialogueSystem;
-using DG.Tweening;
 using UnityEngine;
 
 public class WDay3DormRoomScene : MonoBehaviour
