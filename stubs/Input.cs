@@ -54,8 +54,8 @@ namespace UnityEngine
                 var key = KeyOf(typedNow);
                 if (key != KeyCode.None) { pressNext.Add(key); tapped.Add(key); }
             }
-            foreach (var k in pressNext) if (held.Add(k)) down.Add(k);
             foreach (var k in releaseNext) if (held.Remove(k)) up.Add(k);
+            foreach (var k in pressNext) if (held.Add(k)) down.Add(k);
             pressNext.Clear(); releaseNext.Clear();
         }
 

@@ -128,9 +128,9 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy) return new T[0];
             var list = GetComponents<T>().ToList();
-            foreach (Transform child in transform) list.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
+            foreach (Transform child in transform)
+                if (includeInactive || child.gameObject.activeInHierarchy) list.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
             return list.ToArray();
         }
         public T GetComponentInParent<T>()
