@@ -35,6 +35,7 @@ public class DialogueConvo : MonoBehaviour
             if (lines.Count == 0)
             {
                 DialogueMgrold.Instance.DialogueActive = false;
+                m_writeLine = false;
             }
             PrintLines();
         }

@@ -54,6 +54,7 @@ public class FileReader : Singleton<FileReader>
 
 
             bool startRecord = false;
+            bool lastLineIsID = false;
             while (!reader.EndOfStream) 
             {
                 string record = reader.ReadLine();
@@ -77,10 +78,13 @@ public class FileReader : Singleton<FileReader>
                 {
                     record = record.Replace(ID+": ", string.Empty);
                     list.Add(record);
+                    lastLineIsID = true;
                 }
+                else if (!record.Contains(">>"))
+                    lastLineIsID = false;
 
                 //if text content contains '>>', append to current text 
-                if (record.Contains(">>") && list[list.Count - 1].Contains(ID) )
+                if (record.Contains(">>") && lastLineIsID)
                 {
                     //remove >> at the beginning of the text
                     record = record.Replace(">> ", string.Empty);
