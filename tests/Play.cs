@@ -10,13 +10,11 @@ public static class Play
         Host.LoadScene(1);
     }
 
-    /// <summary>The game scene with the opening skipped, as StartGame allows: Day 19, Kana free.</summary>
+    /// <summary>The game scene after its opening: Day 19 in the dorm room, Kana free.</summary>
     public static void Day19()
     {
         Game();
-        Host.Step();
-        Object.FindObjectOfType<StartMenuSequence>().StartGame();
-        Host.Step();
+        Host.Run(20.5f);
     }
 
     /// <summary>Runs typed commands as the example does.</summary>
