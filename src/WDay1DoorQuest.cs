@@ -8,7 +8,7 @@ public class WDay1DoorQuest : BaseUI
     
     public override void Interact(Interactor source)
     {
-        if ((int)Singleton<DialogueMgr>.Instance.GetFlagValue("Keys") == 0 || Singleton<DialogueMgr>.Instance.GetFlagValue("Keys") == null)
+        if (Singleton<DialogueMgr>.Instance.GetFlagValue("Keys") == null || (int)Singleton<DialogueMgr>.Instance.GetFlagValue("Keys") == 0)
         {
             Singleton<AudioMgr2>.Instance.playSFX("DoorKnobSFX");
             if (m_cutscene.gameObject.activeInHierarchy)
@@ -23,7 +23,7 @@ public class WDay1DoorQuest : BaseUI
             }
         }
         
-        if ((int)Singleton<DialogueMgr>.Instance.GetFlagValue("Keys") == 1)
+        else if ((int)Singleton<DialogueMgr>.Instance.GetFlagValue("Keys") == 1)
         {
             Singleton<AudioMgr2>.Instance.playSFX("DoorSFX");
             Singleton<DialogueMgr>.Instance.AddToDictionary("MomoSpeak", 2);
