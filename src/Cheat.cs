@@ -46,7 +46,7 @@ public class Cheat : MonoBehaviour
                     m_cheatCodeInput = "CHEATER";
                     EnableCheat(false);
                 }
-                SubmitInput();
+                else if (Event.current.keyCode == KeyCode.Return) SubmitInput();
             }
 
             // If the text field is not currently focused, set it to focus

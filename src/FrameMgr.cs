@@ -90,7 +90,7 @@ public class FrameMgr : Singleton<FrameMgr>
                             }
                             break;
                         case TransitionType.down:
-                            if (r + 1 < frameLength && sp.target == null)
+                            if (r + 1 < frameMatrix.rows.Length && sp.target == null)
                             {
                                 sp.target = frameMatrix.rows[r + 1].row[i].GetSpawnpoint(TransitionType.up);
                             }
