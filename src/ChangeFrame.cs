@@ -185,6 +185,7 @@ public class ChangeFrame : BaseUI
             if(!canChange)
             {
                 Debug.Log("I don't feel sleepy.");
+                CloseMenu();
             }
         }
         if(m_menuType == MenuType.Nap)
