@@ -14,13 +14,6 @@ public class CorePlayTests : TestBase
         return zone;
     }
 
-    /// <summary>The game scene played through its opening to Day 19 in the dorm room.</summary>
-    static void Day19()
-    {
-        Play.Game();
-        Host.Run(21);
-    }
-
     [Fact]
     public void J03_StartNewGameSetsUpDay19ExitQuitsTempZoneSwaps()
     {
@@ -116,7 +109,7 @@ public class CorePlayTests : TestBase
     [Fact]
     public void J05_FollowCameraTracksKanaWithinTheFrame()
     {
-        Day19();
+        Play.Day19();
         var camera = Play.Get<Camera>("FollowCamera");
         Play.Do("RightArrow 1");
         Assert.Equal(Play.KanaAt.x, camera.transform.position.x, 1);
@@ -130,7 +123,7 @@ public class CorePlayTests : TestBase
     [Fact]
     public void J06_GreyTransitionCinematicPanAndFade()
     {
-        Day19();
+        Play.Day19();
         var cameras = CameraMgr.Instance;
         cameras.SmoothGreyScaleEffect(0.5f);
         cameras.SmoothDistortionEffect(0.3f);
@@ -164,7 +157,7 @@ public class CorePlayTests : TestBase
     [Fact]
     public void J06_GreyLimitFadeToBlackAndTheEffectSetters()
     {
-        Day19();
+        Play.Day19();
         var cameras = CameraMgr.Instance;
         var grey = Play.Get<GrayscaleFX>("FollowCamera");
         var kana = Play.Get<CharacterMovement>("Kana");
@@ -208,7 +201,7 @@ public class CorePlayTests : TestBase
     [Fact]
     public void J07_NewestInteractableInReachShowsItsPromptAndEUsesIt()
     {
-        Day19();
+        Play.Day19();
         var momoPrompt = Host.Named("Momo.InteractorPrompt");
         var momoTalk = Host.Named("Momo.DialoguePrompt");
         var outline = new MaterialPropertyBlock();
@@ -246,7 +239,7 @@ public class CorePlayTests : TestBase
     [Fact]
     public void J08_DormDoorLeadsToTheHallwayItsLayersCameraAndAmbience()
     {
-        Day19();
+        Play.Day19();
         Play.Do("LeftShift+RightArrow 5");
         Assert.Equal("To Hallway", Play.Text("DormRoom.Right.Prompt"));
         Assert.Equal(1f, Play.Get<CanvasGroup>("DormRoom.Right.PromptCanvas").alpha);
@@ -267,7 +260,7 @@ public class CorePlayTests : TestBase
     [Fact]
     public void J08_TwoRowMatrixLinksUpAndDownAndATriggeredSpawnMovesOnEntry()
     {
-        Day19();
+        Play.Day19();
         T Spawn<T>(string frame, float x, TransitionType type) where T : SpawnPoint
         {
             var go = new GameObject(frame);
@@ -295,7 +288,7 @@ public class CorePlayTests : TestBase
     [Fact]
     public void J09_DeactivatorZonePutsABlockerOnTheDoorAndTheActivatorRemovesIt()
     {
-        Day19();
+        Play.Day19();
         // A blocker prefab as the inspector makes it: a speaker with its bubble and a location zone.
         var prefab = Host.Prefab(new GameObject("Blocker"));
         var bubble = new GameObject("Blocker.Bubble", typeof(CanvasGroup), typeof(UIElement));
@@ -334,7 +327,7 @@ public class CorePlayTests : TestBase
     [Fact]
     public void J09_BlockerDeactivatorRemovesBlockersOnlyWhenItsConditionHolds()
     {
-        Day19();
+        Play.Day19();
         var flags = DialogueSystem.DialogueMgr.Instance;
         flags.AddToDictionary("Quest", 0);
         flags.AddToDictionary("Keys", 1);
@@ -364,7 +357,7 @@ public class CorePlayTests : TestBase
     [Fact]
     public void J10_NextSequenceDoorStartsDay20ClearsTheListAndShowsTheDay()
     {
-        Day19();
+        Play.Day19();
         Play.Get<SpawnPoint>("DormRoom.Right").NextSequenceTarget = Play.Get<SpawnPoint>("Hallway.Left");
         DialogueSystem.DialogueMgr.Instance.AddToDictionary("todo", "Buy milk");
         Assert.Contains("Buy milk", Play.Text("Phone.ToDoList"));
@@ -450,7 +443,7 @@ public class CorePlayTests : TestBase
     [Fact]
     public void J13_CheatConsoleJumpsToATypedSequence()
     {
-        Day19();
+        Play.Day19();
         new GameObject("Cheat").AddComponent<Cheat>();
         Play.Do("BackQuote", "type Day20", "Escape");
         Assert.False(PauseGame.Paused);

@@ -34,13 +34,10 @@ public class FrameMenuAndStoryTests : TestBase
         Assert.Equal(0, exceptions);
     }
 
-    /// <summary>Day 19 in the dorm room (Play.Day19 skips the opening on the hallway's pan), the dialogue UI settled
-    /// (0.1 s after the cutscene UI) so that Kana can use things; and a cutscene of no actions: begun, it ends at once.</summary>
+    /// <summary>Day 19 in the dorm room, and a cutscene of no actions: begun, it ends at once.</summary>
     static Cutscene Day19()
     {
         Play.Day19();
-        FrameMgr.Instance.ChangeFrame(Play.Get<Frame>("DormRoom"));
-        Host.Run(0.2f);
         return Thing(true).AddComponent<Cutscene>();
     }
 

@@ -10,11 +10,11 @@ public static class Play
         Host.LoadScene(1);
     }
 
-    /// <summary>The game scene after its opening: Day 19 in the dorm room, Kana free.</summary>
+    /// <summary>The game scene after its opening: Day 19 in the dorm room, Kana free, the dialogue UI settled.</summary>
     public static void Day19()
     {
         Game();
-        Host.Run(20.5f);
+        Host.Run(21);
     }
 
     /// <summary>Runs typed commands as the example does.</summary>

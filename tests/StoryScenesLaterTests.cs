@@ -21,14 +21,6 @@ public class StoryScenesLaterTests : TestBase
     static Animator Animated(string name) => new GameObject(name).AddComponent<Animator>();
     static List<LayerListData> Layers(params LayerType[] types) => new List<LayerListData> { new LayerListData { Layers = types.ToList() } };
 
-    /// <summary>Play.Day19 with the dorm room loaded, as the opening's last pan leaves it, past the dialogue UI's reset.</summary>
-    static void Day19()
-    {
-        Play.Day19();
-        FrameMgr.Instance.ChangeFrame(Play.Get<Frame>("DormRoom"));
-        Host.Run(0.2f);
-    }
-
     /// <summary>The script on a new object with a trigger box where Kana stands, its fields set: name, value, ...</summary>
     static T Build<T>(params object[] fields) where T : MonoBehaviour
     {
@@ -84,7 +76,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_GraveSceneHandsMomoBackToKanaAtOnePm()
     {
-        Day19();
+        Play.Day19();
         var momo = Momo();
         GameManager.Instance.ChangeCharacter(momo);
         var cutscene = NewCutscene();
@@ -112,7 +104,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_HallwayCutSceneSetsTheLayersAndMovesOnAfterFiveSeconds()
     {
-        Day19();
+        Play.Day19();
         Build<HallwayCutScene>("m_target", Spot("Hallway.Left"), "m_layers", Layers(LayerType.S_Day20));
         Flag("HallwayScene", 1);
         Host.Step();
@@ -126,7 +118,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_RestaurantSeatsKanaForTheMealAndLeavesAfterIt()
     {
-        Day19();
+        Play.Day19();
         var cutscene = NewCutscene();
         var kana = Play.Get<Animator>("Kana");
         GameObject parfait = new GameObject("Parfait"), cake = new GameObject("Cake"), shadow = new GameObject("Shadow");
@@ -159,7 +151,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_StumbleTriggerTearsUpThenWakesMomoIntoTheNextDay()
     {
-        Day19();
+        Play.Day19();
         Cutscene kanaCutscene = NewCutscene(), tearCutscene = NewCutscene();
         var kana = Play.Get<Animator>("Kana");
         var tear = Animated("Tear");
@@ -195,7 +187,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_TearFaderFadesTheTearOnVanishOrWhenWalkedInto()
     {
-        Day19();
+        Play.Day19();
         Animator walkedTear = Animated("Tear"), vanishTear = Animated("Tear2");
         var walked = Build<TearFader>("m_tearAnimator", walkedTear);
         var vanish = Build<TearFader>("m_tearAnimator", vanishTear);
@@ -215,7 +207,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_WakeUpTriggerWakesKanaIntoTheNextDay()
     {
-        Day19();
+        Play.Day19();
         var wake = Build<WakeUpTrigger>("Cellphone", Phone, "m_target", Spot("DormRoom.BedSide"));
         Phone.SetActive(false);
         Host.Step();
@@ -233,7 +225,7 @@ public class StoryScenesLaterTests : TestBase
 
     static void Falls<T>(GameTransitionType fall) where T : BaseUI
     {
-        Day19();
+        Play.Day19();
         Place(fall);
         var climb = Build<T>("m_target", Spot("DormRoom.BedSide"), "Cellphone", Phone);
         Phone.SetActive(false);
@@ -248,7 +240,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_WDay3NightmareClimbFadesTheMonsterThenWakesKana()
     {
-        Day19();
+        Play.Day19();
         var monster = Animated("Monster");
         var climb = Build<WDay3NightmareClimb>("m_monsterAnimation", monster, "m_target", Spot("DormRoom.BedSide"), "Cellphone", Phone);
         Phone.SetActive(false);
@@ -261,7 +253,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_WDay10DavidTalkChangesTheLayersOnceDavidHasTalked()
     {
-        Day19();
+        Play.Day19();
         var talk = Build<WDay10DavidTalk>("m_layersList", Layers(LayerType.W_Day10));
         Flag("DavidTalk", 0);
         Host.Run(1);
@@ -275,7 +267,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_WDay11DocksSceneShowsTheFlashbacksThenTheNightmare()
     {
-        Day19();
+        Play.Day19();
         Place(GameTransitionType.Nightmare);
         var flashbacks = Enumerable.Range(1, 4).Select(i => Animated("Flashback" + i)).ToArray();
         var docks = Build<WDay11DocksScene>("m_cellphone", Phone, "m_target", Spot("Hallway.Left"),
@@ -303,7 +295,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_WDay11GraveSceneMovesOnAfterKanasGraveTalk()
     {
-        Day19();
+        Play.Day19();
         var cutscene = NewCutscene();
         var grave = Build<WDay11GraveScene>("m_cutscene", cutscene, "m_target", Spot("Hallway.Left"), "m_layersList", Layers(LayerType.S_Day20));
         Flag("KanaGrave", 0);
@@ -322,7 +314,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_WDay1CleanSceneHandsBackToKanaInTheNextFrame()
     {
-        Day19();
+        Play.Day19();
         var kana = Play.Get<Interactor>("Kana");
         GameManager.Instance.ChangeCharacter(Momo());
         var clean = Build<WDay1CleanScene>("m_kana", kana, "m_target", Spot("Hallway.Left"), "m_layersList", Layers(LayerType.S_Day20));
@@ -339,7 +331,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_WDay1DoorQuestIsLockedUntilKanaHasTheKeys()
     {
-        Day19();
+        Play.Day19();
         var audio = AudioMgr2.Instance;
         audio.m_SFXAudios = audio.m_SFXAudios.Append(new SFXAudioData { SFXName = "DoorKnobSFX", source = audio.AddAudio(null, false, false, 1) }).ToArray();
         var cutscene = NewCutscene(false);
@@ -360,7 +352,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_WDay25GoToPanningEndsOnTheEndingPan()
     {
-        Day19();
+        Play.Day19();
         var cameras = CameraMgr.Instance;
         var endCamera = new GameObject("PanningEndCamera", typeof(Camera)).AddComponent<CameraData>();
         endCamera.m_cameraType = CameraType.PanningEnd;
@@ -384,7 +376,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_WDay3DocksSceneSleepsIntoTheNightmare()
     {
-        Day19();
+        Play.Day19();
         Place(GameTransitionType.Nightmare);
         var blocker = new GameObject("Blocker").AddComponent<Blocker>();
         GameManager.Instance.AddElementToBlockerList(blocker);
@@ -408,7 +400,7 @@ public class StoryScenesLaterTests : TestBase
     [Fact]
     public void J21_WDay3DormRoomSceneMovesOnThreeSecondsAfterTheConfrontation()
     {
-        Day19();
+        Play.Day19();
         Build<WDay3DormRoomScene>("m_target", Spot("Hallway.Left"), "m_layersList", Layers(LayerType.S_Day20));
         Flag("Confront", 1);
         Host.Step();
