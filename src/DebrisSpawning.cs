@@ -37,6 +37,9 @@ public class DebrisSpawning : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (spawnerTransform == null)
+            return;
+
         timeElapsed += Time.deltaTime;
         timeElapsed2 += Time.deltaTime;
 
