@@ -15,7 +15,7 @@ public class DialogueFlagSetter : MonoBehaviour
     {
         if(m_flagSetterType == FlagSetterType.Single)
         {
-            if(m_flagID != null && m_flagID != " ")
+            if(!string.IsNullOrEmpty(m_flagID) && m_flagID != " ")
                 Singleton<DialogueSystem.DialogueMgr>.Instance.AddToDictionary(m_flagID, m_flagValue);
         }
 

@@ -112,6 +112,7 @@ public class ToDoListManager : MonoBehaviour {
             return;
         DialogueMgr.Instance.SetFlagHandler += OnSetFlag;
         FrameMgr.Instance.ChangeSequenceEvent += OnChangeSequence;
+        x = true;
     }
 
     void OnSetFlag(FlagEventArgs e)
