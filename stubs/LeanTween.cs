@@ -66,11 +66,11 @@ public static class LeanTween
             if (d.target is GameObject && d.target == null) { tweens.Remove(d); continue; }
             d.elapsed += dt;
             if (d.elapsed < d.delay - 1e-4f) continue;
-            if (!d.begun) { d.begun = true; d.begin?.Invoke(); }
             float t = d.time <= 0 ? 1 : Math.Min(1f, (d.elapsed - d.delay) / d.time);
             if (t > 1 - 1e-4f) t = 1;
             try
             {
+                if (!d.begun) { d.begun = true; d.begin?.Invoke(); }
                 d.apply?.Invoke(d.Eased(t));
                 if (t < 1) continue;
                 tweens.Remove(d);
