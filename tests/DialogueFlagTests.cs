@@ -15,13 +15,6 @@ public class DialogueFlagTests : TestBase
         Assert.Equal(0, exceptions);
     }
 
-    /// <summary>The game scene played through its opening, which loads the dorm room for Day 19.</summary>
-    static void Day19()
-    {
-        Play.Game();
-        Host.Run(22);
-    }
-
     const string First = "Kana! You're finally up.";
 
     static bool Shown(string name) => Host.Named(name).activeInHierarchy;
@@ -65,7 +58,7 @@ public class DialogueFlagTests : TestBase
     [Fact]
     public void J15_MomosConversationRunsItsLinesChoicesFlagsAndBranch()
     {
-        Day19();
+        Play.Day19();
         Play.Do("RightArrow 3");
         Tap(KeyCode.E);
         Assert.Equal(First, Said("Momo"));
@@ -100,7 +93,7 @@ public class DialogueFlagTests : TestBase
     [Fact]
     public void J15_BranchTakesDefaultOtherwiseAndAMissingJsonEndsAtOnce()
     {
-        Day19();
+        Play.Day19();
         var dialogue = DialogueMgr.Instance;
         foreach (var quest in new object[] { 0, null })
         {
@@ -124,7 +117,7 @@ public class DialogueFlagTests : TestBase
     [Fact]
     public void J16_DialogueTriggerStartsMomosDialogueAsStatic()
     {
-        Day19();
+        Play.Day19();
         var momo = Play.Get<DialogueUI>("Momo");
         var trigger = Zone<DialogueTrigger>(-4);
         Host.Set(trigger, "targetObject", momo);
@@ -136,7 +129,7 @@ public class DialogueFlagTests : TestBase
     [Fact]
     public void J17_WalkingToTheBedSetsFlagsAndBedFields()
     {
-        Day19();
+        Play.Day19();
         var bed = Play.Get<ChangeFrame>("Bed");
         var momoSpeak = Zone<MomoSpeakSetter>(-1);
         momoSpeak.m_momoSpeakInt = 2;
@@ -159,7 +152,7 @@ public class DialogueFlagTests : TestBase
     [Fact]
     public void J17_EachFlagSetterKindSetsItsOwnFlagsAndTurnsOffButBridge()
     {
-        Day19();
+        Play.Day19();
         var kinds = new Dictionary<FlagSetterType, string>
         {
             [FlagSetterType.Single] = "Tea",
@@ -201,7 +194,7 @@ public class DialogueFlagTests : TestBase
     [Fact]
     public void J17_J18_ConditionsWaitForQuestOneOrTheirFlagValue()
     {
-        Day19();
+        Play.Day19();
         var bed = Play.Get<ChangeFrame>("Bed");
         var canvas = Zone<DormBedCanvasChanger>(-4);
         (canvas.m_dormBed, canvas.m_canvasGroup) = (bed, new GameObject("NapMenu").AddComponent<CanvasGroup>());
@@ -227,7 +220,7 @@ public class DialogueFlagTests : TestBase
     [Fact]
     public void J18_AnActivatedNpcWalksThroughItsZonesAndFadesAway()
     {
-        Day19();
+        Play.Day19();
         var npc = new GameObject("Ian", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer));
         Put("Ian", -6);
         npc.SetActive(false);
@@ -256,7 +249,7 @@ public class DialogueFlagTests : TestBase
     [Fact]
     public void J18_PortalFollowsItsFlagAndANewDayResetsIt()
     {
-        Day19();
+        Play.Day19();
         var portal = Thing("Portal").AddComponent<PortalDisabler>();
         (portal.flagName, portal.dialogue, portal.changeFrame) = ("DoorOpen", Thing("Talk"), Thing("Door"));
         Host.Step();
@@ -279,7 +272,7 @@ public class DialogueFlagTests : TestBase
     [Fact]
     public void J18_SentObjectAppearsAfterTheKnock()
     {
-        Day19();
+        Play.Day19();
         bool Playing(string sound) => AudioMgr2.Instance.m_SFXAudios.First(data => data.SFXName == sound).source.isPlaying;
         var momo = Host.Named("Momo");
         momo.SetActive(false);
@@ -305,7 +298,7 @@ public class DialogueFlagTests : TestBase
     [Fact]
     public void J18_SwitchPassesControlAndCameraToItsCharacter()
     {
-        Day19();
+        Play.Day19();
         var momo = new GameObject("MomoPlayable", typeof(Rigidbody2D));
         Put("MomoPlayable", 2);
         momo.SetActive(false);
@@ -341,7 +334,7 @@ public class DialogueFlagTests : TestBase
     [Fact]
     public void J19_CutscenePansTalksAndFadesInTurn()
     {
-        Day19();
+        Play.Day19();
         var momo = Play.Get<DialogueUI>("Momo");
         var phone = Play.Get<CellphoneManager>("Cellphone");
         var pan = Action(ActionType.cinematicPanning, ("m_startPos", Point(-2)), ("m_endPos", Point(2)), ("m_speed", 2f));

@@ -9,8 +9,7 @@ public class DiaryTests : TestBase
     /// <summary>Day 19 after the opening (which loads the dorm room), Kana at the desk.</summary>
     public DiaryTests()
     {
-        Play.Game();
-        Host.Run(22);
+        Play.Day19();
         Play.Do("RightArrow 5.7");
     }
 
