@@ -47,7 +47,6 @@ namespace UnityEngine
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite) =>
             Newtonsoft.Json.JsonConvert.PopulateObject(json, objectToOverwrite, settings);
-        public static T FromJson<T>(string json) => Newtonsoft.Json.JsonConvert.DeserializeObject<T>(json, settings);
     }
 
     /// <summary>Placeholder assets under dataPath/Resources: a Material for a .mat file, a Sprite for an image.</summary>
@@ -81,7 +80,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Write(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Write(message?.ToString() ?? "Null");
         public static void LogError(object message) => Write(message?.ToString() ?? "Null");
 
         static void Write(string line)
@@ -94,15 +92,9 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public int buildIndex;
-    }
-
     public static class SceneManager
     {
         /// <summary>Unloads every object and builds the registered scene, at the end of this frame.</summary>
         public static void LoadScene(int sceneBuildIndex) => Host.RequestScene(sceneBuildIndex);
-        public static Scene GetActiveScene() => new Scene { buildIndex = Host.ActiveSceneIndex };
     }
 }

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public class Sprite : Object { }
-    public class Texture : Object { }
 
     public class Material : Object
     {
@@ -20,7 +19,6 @@ namespace UnityEngine
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
         public void SetColor(string name, Color value) => values[name] = value;
         public void SetFloat(string name, float value) => values[name] = value;
-        public Color GetColor(string name) => values.TryGetValue(name, out var v) ? (Color)v : Color.clear;
         public float GetFloat(string name) => values.TryGetValue(name, out var v) ? (float)v : 0f;
         internal void CopyFrom(MaterialPropertyBlock other) { values.Clear(); foreach (var p in other.values) values[p.Key] = p.Value; }
     }
@@ -30,8 +28,6 @@ namespace UnityEngine
         readonly MaterialPropertyBlock block = new MaterialPropertyBlock();
         public bool enabled { get; set; } = true;
         public Material material { get; set; }
-        public Material sharedMaterial { get => material; set => material = value; }
-        public int sortingOrder { get; set; }
         public void GetPropertyBlock(MaterialPropertyBlock properties) => properties.CopyFrom(block);
         public void SetPropertyBlock(MaterialPropertyBlock properties) => block.CopyFrom(properties);
     }
@@ -41,14 +37,11 @@ namespace UnityEngine
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
         public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; } = true;
-        public static Camera main => (Camera)Object.FindObjectOfType(typeof(Camera));
     }
 
     public class AudioClip : Object { }
@@ -61,12 +54,9 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public bool mute { get; set; }
         public bool isPlaying => playing && isActiveAndEnabled;
         public void Play() => playing = true;
         public void Stop() => playing = false;
-        public void Pause() => playing = false;
-        public void PlayOneShot(AudioClip clip) { }
     }
 
     public struct AnimatorStateInfo
@@ -83,25 +73,15 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public void SetInteger(string name, int value) => parameters[name] = value;
         public void SetTrigger(string name) => triggers.Add(name);
-        public void ResetTrigger(string name) => triggers.Remove(name);
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && (bool)v;
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) ? (float)v : 0f;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) ? (int)v : 0;
         /// <summary>Whether the trigger was set (and not reset); a stand-in has no state machine to consume it.</summary>
         public bool IsTriggered(string name) => triggers.Contains(name);
         public void Play(string stateName) => state = stateName;
-        public void Play(string stateName, int layer) => state = stateName;
         public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = state };
         public string CurrentState => state;
     }
 
-    public class ParticleSystem : Component
-    {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
-    }
 }

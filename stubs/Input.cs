@@ -22,7 +22,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; } = 0.02f;
         public static float time { get; internal set; }
-        public static float timeScale { get; set; } = 1f;
     }
 
     public static class Input
@@ -77,8 +76,6 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool anyKey => held.Count > 0;
         public static bool anyKeyDown => down.Count > 0;
 
         /// <summary>The axes the game uses, unsmoothed: Horizontal (arrows, A/D), Vertical (arrows, W/S), RightTrigger.</summary>

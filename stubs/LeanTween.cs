@@ -8,7 +8,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum LeanTweenType { notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad }
+public enum LeanTweenType { notUsed, linear, easeOutQuad }
 
 public class LTDescr
 {
@@ -28,8 +28,6 @@ public class LTDescr
     internal float Eased(float t) => ease switch
     {
         LeanTweenType.easeOutQuad => 1 - (1 - t) * (1 - t),
-        LeanTweenType.easeInQuad => t * t,
-        LeanTweenType.easeInOutQuad => t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t),
         _ => t
     };
 }

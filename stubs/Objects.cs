@@ -142,7 +142,6 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => this.tag == tag;
         public static GameObject FindGameObjectWithTag(string tag) => Host.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy);
-        public static GameObject Find(string name) => Host.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 
         public void SendMessage(string methodName) => SendMessage(methodName, null);
         public void SendMessage(string methodName, object value)
@@ -168,7 +167,6 @@ namespace UnityEngine
         public override string name { get => go.name; set => go.name = value; }
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
@@ -216,7 +214,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() => Host.CancelInvokes(this, null);
         public void CancelInvoke(string methodName) => Host.CancelInvokes(this, methodName);
-        public bool IsInvoking(string methodName) => Host.timers.Any(t => t.owner == this && t.method == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName)
@@ -225,9 +222,7 @@ namespace UnityEngine
             return Host.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
         }
         public void StopAllCoroutines() => Host.StopCoroutines(this);
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component, IEnumerable
@@ -237,8 +232,6 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
         public Quaternion rotation { get; set; } = Quaternion.identity;
-        public Quaternion localRotation { get => rotation; set => rotation = value; }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value.x, value.y, value.z); }
 
         public Vector3 position
         {
@@ -249,7 +242,6 @@ namespace UnityEngine
         public Transform parent { get => parentT; set => SetParent(value); }
         public Transform root => parentT == null ? this : parentT.root;
         public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -263,10 +255,7 @@ namespace UnityEngine
             Host.ActiveChanged(before);
         }
 
-        public void Rotate(Vector3 eulers) => rotation = Quaternion.Euler(eulers.x, eulers.y, eulers.z) * rotation;
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void Translate(Vector3 translation) => position += translation;
-        public Transform Find(string name) => children.FirstOrDefault(c => c.gameObject.name == name);
+        public void Rotate(float x, float y, float z) => rotation = Quaternion.Euler(x, y, z) * rotation;
 
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 

@@ -6,8 +6,6 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
-        public float gravityScale { get; set; }
-        public bool isKinematic { get; set; }
     }
 
     public class Collider2D : Behaviour

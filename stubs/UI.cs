@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI (UnityEngine.UI: Graphic, Image, Text, Button; CanvasGroup, Canvas;
+// Stand-in for the Unity engine's UI (UnityEngine.UI: Graphic, Image, Text, Button; CanvasGroup;
 // UnityEngine.EventSystems.EventSystem; UnityEngine.Events.UnityEvent): the widgets keep what the scripts
 // set on them, a Button runs its onClick listeners when the host clicks it.
 using System;
@@ -12,8 +12,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
     }
 }
@@ -24,13 +22,8 @@ namespace UnityEngine
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
-    public class Canvas : Behaviour
-    {
-        public int sortingOrder { get; set; }
-    }
 }
 
 namespace UnityEngine.UI
@@ -40,25 +33,21 @@ namespace UnityEngine.UI
         public Color color { get; set; } = Color.white;
         public Material material { get; set; }
         public RectTransform rectTransform => (RectTransform)transform;
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => color = new Color(color.r, color.g, color.b, alpha);
     }
 
     public class Image : Graphic
     {
         public Sprite sprite { get; set; }
-        public float fillAmount { get; set; } = 1f;
     }
 
     public class Text : Graphic
     {
         public string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 
     public class Selectable : Behaviour
     {
         public bool interactable { get; set; } = true;
-        public void Select() => EventSystems.EventSystem.current?.SetSelectedGameObject(gameObject);
     }
 
     public class Button : Selectable
@@ -77,7 +66,6 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current => (EventSystem)Object.FindObjectOfType(typeof(EventSystem));
         public GameObject currentSelectedGameObject { get; private set; }
-        public GameObject firstSelectedGameObject { get; set; }
         public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
     }
 }
