@@ -216,6 +216,8 @@ public class ChangeFrame : BaseUI
 
 
             }
+            else
+                CloseMenu();
         }
         if(m_menuType == MenuType.Nightmare)
         {
@@ -237,6 +239,8 @@ public class ChangeFrame : BaseUI
                 Invoke("BeginActivateCamera", 9.1f);
 
             }
+            else
+                CloseMenu();
         }
     }
 
@@ -275,6 +279,7 @@ public class ChangeFrame : BaseUI
 
     private void CheckQuest()
     {
+        canChange = false;
         questStatus = (int)DialogueMgr.Instance.GetFlagValue("Quest");
 
         Debug.Log("QUEST: " + questStatus);

@@ -50,6 +50,7 @@ public class DialogueConvo : MonoBehaviour
         if (m_writeLine || DialogueMgrold.Instance.DialogueActive)
             return;
 
+        m_blockID = DialogueMgrold.Instance.CurrentBlockID;
         lines = FileReader.Instance.GetBlock(m_blockID, objectID, "/dialogchoices.txt");
 
         if (lines.Count <= 0)

@@ -15,6 +15,7 @@ public class FileReader : Singleton<FileReader>
     {
         StreamReader reader = new StreamReader(readPath + path);
         List<string> list = new List<string>();
+        bool lastLineIsID = false;
 
         while (!reader.EndOfStream)
         {
@@ -22,7 +23,7 @@ public class FileReader : Singleton<FileReader>
             string record = reader.ReadLine();
            
             //if text content contains '>>', append to current text 
-            if (record.Contains(">>") && list[list.Count - 1].Contains(ID))
+            if (record.Contains(">>") && lastLineIsID)
             {
                 //remove >> at the beginning of the text
                 record = record.Replace(">> ", string.Empty);
@@ -37,7 +38,10 @@ public class FileReader : Singleton<FileReader>
                 record = record.Replace(ID + ": ", string.Empty);
                 //add new line 
                 list.Add(record);
+                lastLineIsID = true;
             }
+            else if (!record.Contains(">>"))
+                lastLineIsID = false;
         }
         reader.Close();
         

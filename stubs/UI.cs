@@ -1,8 +1,10 @@
-// Stand-in for the Unity engine's UI (UnityEngine.UI: Graphic, Image, Text, Button; CanvasGroup;
+// Stand-in for the Unity engine's UI (UnityEngine.UI: Graphic, Image, Text, Button, ContentSizeFitter; CanvasGroup;
 // UnityEngine.EventSystems.EventSystem; UnityEngine.Events.UnityEvent): the widgets keep what the scripts
-// set on them, a Button runs its onClick listeners when the host clicks it.
+// set on them, a Button runs its onClick listeners when the host clicks it, a ContentSizeFitter grows its
+// box with its Text.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -43,6 +45,21 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text { get; set; } = "";
+    }
+
+    /// <summary>Stand-in for the layout's vertical fit: each frame the box's height becomes that of its Text's lines, wrapped
+    /// at the box's width, at the engine's default font size of 14 (about 7 wide and 16 high a letter).</summary>
+    public class ContentSizeFitter : MonoBehaviour
+    {
+        const float LetterWidth = 7, LineHeight = 16;
+
+        void Update()
+        {
+            var box = (RectTransform)transform;
+            int perLine = Math.Max(1, (int)(box.sizeDelta.x / LetterWidth));
+            int lines = GetComponent<Text>().text.Split('\n').Sum(line => Math.Max(1, (line.Length + perLine - 1) / perLine));
+            box.sizeDelta = new Vector2(box.sizeDelta.x, lines * LineHeight);
+        }
     }
 
     public class Selectable : Behaviour

@@ -111,6 +111,12 @@ public class FrameMenuAndStoryTests : TestBase
         Assert.Equal(("FadeOut", 0, true, true), (Fade, Flag("Quest"), Played("Sleep"), Paused));
         Host.Run(5);
         Assert.Equal(("Day20", "DAY 20", 24f, false), (Day, Play.Text("DayCaption"), KanaX, Paused));
+
+        // A later night asks the Quest afresh.
+        FrameMgr.Instance.ChangeFrame(Spawn("DormRoom.Left"));
+        Host.Run(0.2f);
+        UseBed(MenuType.DormBed, 1);
+        Assert.Equal((1, false, false), (Flag("Quest"), MenuShown, Paused));
     }
 
     [Fact]
@@ -153,6 +159,8 @@ public class FrameMenuAndStoryTests : TestBase
     {
         Day19();
         Bed.m_layersList.Add(Day20Layer);
+        UseBed(MenuType.Nap, 1);
+        Assert.False(MenuShown || Paused);
         UseBed(MenuType.Nap);
         Assert.Equal(("FadeOut", -1, 1, true, true), (Fade, Flag("Quest"), Flag("Nap"), Played("Sleep"), Paused));
         Host.Run(5);
@@ -166,6 +174,8 @@ public class FrameMenuAndStoryTests : TestBase
     {
         Day19();
         Place(GameTransitionType.Nightmare);
+        UseBed(MenuType.Nightmare, 0);
+        Assert.False(MenuShown || Paused);
         UseBed(MenuType.Nightmare);
         Assert.Equal(("FadeOut", 0, true, true, false), (Fade, Flag("Quest"), Played("Sleep"), Paused, Shown("Cellphone") || MenuShown));
         Host.Run(5);

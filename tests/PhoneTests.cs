@@ -69,7 +69,7 @@ public class PhoneTests : TestBase
     }
 
     [Fact]
-    public void J23_WalkingIntoTheDay20MessageDeliversIt()
+    public void J23_WalkingIntoMessagesDeliversThemAndLongOnesScroll()
     {
         Play.Day19();
         FrameMgr.Instance.ChangeSequence(Play.Get<SpawnPoint>("Hallway.Left"));
@@ -79,11 +79,27 @@ public class PhoneTests : TestBase
         Assert.Equal("New message", Notice);
         Assert.True(On("Phone.NewMessageMarker"));
         Assert.False(On("Hallway.Message"));
+
+        // The box grows with its text: a short message stays put, a long one scrolls with the vertical axis.
+        var text = (RectTransform)Host.Named("Phone.Message").transform;
+        Play.Do("J", "UpArrow 0.1");
+        Assert.Equal(0, text.anchoredPosition.y);
+        Play.Do("Escape");
+        var zone = new GameObject("Message.Long");
+        zone.transform.position = Play.KanaAt;
+        zone.AddComponent<BoxCollider2D>().isTrigger = true;
+        var message = zone.AddComponent<ReceiveMessage>();
+        message.Sender = "Momo";
+        message.Message = "Bring the plates from your room, and the rice cooker if you can carry it. Rin is making curry.";
+        Play.Do("wait 0.1", "J", "UpArrow 0.1");
+        Assert.Equal(25, text.anchoredPosition.y);
+        Play.Do("DownArrow 0.06");
+        Assert.Equal(10, text.anchoredPosition.y);
         Assert.Equal(0, Host.ExceptionCount);
     }
 
     [Fact]
-    public void MessagesGroupBySenderBumpersStepAndLongTextScrolls()
+    public void MessagesGroupBySenderAndBumpersStep()
     {
         Play.Day19();
         var messages = Play.Get<MessageManager>("Cellphone");
@@ -110,13 +126,6 @@ public class PhoneTests : TestBase
         Bumper(KeyCode.Joystick1Button4, "Momo", true, false);
         Bumper(KeyCode.Joystick1Button4, "Momo", true, false);
         Bumper(KeyCode.Joystick1Button5, "Rin", true, true);
-
-        var text = (RectTransform)Host.Named("Phone.Message").transform;
-        Play.Do("UpArrow 0.1");
-        Assert.Equal(0, text.anchoredPosition.y);
-        text.sizeDelta = new Vector2(100, 200);
-        Play.Do("UpArrow 0.1");
-        Assert.Equal(25, text.anchoredPosition.y);
     }
 
     [Fact]

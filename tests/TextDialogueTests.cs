@@ -78,11 +78,9 @@ public class TextDialogueTests : TestBase
     }
 
     [Fact]
-    public void J28_ConvoTriggerRunsChoicesJumpsAndASecondConversation()
+    public void J28_ConvoTriggerPlaysItsDaysBlockWithChoicesAndJumps()
     {
-        var player = new GameObject("Kana", typeof(Rigidbody2D), typeof(BoxCollider2D));
-        Host.Set(player.AddComponent<Interactor>(), "m_prompt", new GameObject("Prompt"));
-        new GameObject("EventSystem", typeof(EventSystem));
+        Play.Game();
         var buttonPrefab = Host.Prefab(new GameObject("Choice", typeof(Button)));
         Label("Label", buttonPrefab);
         var buttons = new GameObject("Buttons");
@@ -97,23 +95,16 @@ public class TextDialogueTests : TestBase
         Host.Set(ui, "m_messageTextbox", message);
         Host.Set(ui, "m_buttonPrefab", buttonPrefab);
         Host.Set(ui, "ButtonGroup", buttons);
-        foreach (var (id, x) in new[] { ("Breakfast", 0f), ("Goodnight", 5f) })
-        {
-            var zone = new GameObject(id);
-            zone.transform.position = new Vector3(x, 0);
-            zone.AddComponent<BoxCollider2D>().isTrigger = true;
-            Host.Set(zone.AddComponent<DialogueConvoTrigger>(), "m_objectID", id);
-        }
-        // As FrameMgr does at start and when Day 19's frame loads.
-        FileReader.Instance.Init();
-        manager.Init();
-        manager.CurrentBlockID = "Day19";
-        Host.StartScene();
+        var zone = new GameObject("Breakfast");
+        zone.transform.position = new Vector3(-4, Play.KanaAt.y);
+        zone.AddComponent<BoxCollider2D>().isTrigger = true;
+        Host.Set(zone.AddComponent<DialogueConvoTrigger>(), "m_objectID", "Breakfast");
+        Host.Run(21);
+        var kana = Host.Named("Kana").transform;
 
+        kana.position = zone.transform.position;
         Host.Step();
-        Assert.Equal("Momo:", speaker.text);
-        Assert.Equal("Morning, Kana.", message.text);
-        Assert.True(PauseGame.Paused);
+        Assert.Equal(("Momo:", "Morning, Kana.", true), (speaker.text, message.text, PauseGame.Paused));
         Space();
         Assert.Equal("Tea or coffee?", message.text);
         Space();
@@ -122,19 +113,20 @@ public class TextDialogueTests : TestBase
         Assert.Equal(new[] { "Tea, please.", "Coffee." }, choices.Select(b => b.GetComponentInChildren<Text>().text));
         Assert.Equal("Tea or coffee?", message.text);
 
-        choices[0].Click();
+        choices[1].Click();
         Host.Step();
-        Assert.Equal("Tea it is.", message.text);
-        Assert.Equal(0, buttons.transform.childCount);
+        Assert.Equal(("Coffee it is.", 0), (message.text, buttons.transform.childCount));
         Space();
         Assert.Equal("See you at dinner.", message.text);
         Space();
         Assert.False(PauseGame.Paused);
         Assert.Equal(0f, dialogue.GetComponent<CanvasGroup>().alpha);
 
-        player.transform.position = new Vector3(5, 0);
+        FrameMgr.Instance.ChangeSequence("Day20");
         Host.Step();
-        Assert.Equal("Sleep well.", message.text);
+        kana.position = zone.transform.position;
+        Host.Step();
+        Assert.Equal("Hurry, class starts at nine.", message.text);
         Assert.True(manager.DialogueActive);
     }
 
@@ -194,7 +186,7 @@ public class TextDialogueTests : TestBase
         var writer = new GameObject("Writer").AddComponent<FileWriter>();
         Host.Step();
 
-        Assert.Equal(new[] { "Dorm rules.", "No pets.", "Lights out at ten." }, Host.Get<List<string>>(trigger, "readLines"));
+        Assert.Equal(new[] { "Dorm rules.", "No pets." + NewLine + "No exceptions.", "Lights out at ten." }, Host.Get<List<string>>(trigger, "readLines"));
         var lines = new List<int>();
         for (int i = 0; i < 3; i++) { trigger.Interact(null); lines.Add(Host.Get<int>(trigger, "CurrentLine")); }
         Assert.Equal(new[] { 1, 2, 0 }, lines);

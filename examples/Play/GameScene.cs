@@ -283,6 +283,7 @@ public static class GameScene
         startMenu.m_cellphone = phone;
         messages.SenderText = Label("Phone.Sender", cellphone.MessagerScreen.transform);
         messages.MessageText = Label("Phone.Message", cellphone.MessagerScreen.transform);
+        messages.MessageText.gameObject.AddComponent<ContentSizeFitter>();
         messages.Notification = cellphone.NotifMsg;
         Host.Set(messages, "Bumpers", new List<GameObject> { Make("Phone.RightBumper", cellphone.MessagerScreen.transform), Make("Phone.LeftBumper", cellphone.MessagerScreen.transform) });
         Host.Set(messages, "scrollSpeed", 5f);
