@@ -29,6 +29,7 @@ public class FileReader : Singleton<FileReader>
                 record = record.Replace(">> ", string.Empty);
                 //append to current dialogue line
                 list[list.Count - 1] += System.Environment.NewLine + record;
+                continue;
             }
 
             //ignore lines that do not contain keyID

@@ -186,7 +186,7 @@ public class TextDialogueTests : TestBase
         var writer = new GameObject("Writer").AddComponent<FileWriter>();
         Host.Step();
 
-        Assert.Equal(new[] { "Dorm rules.", "No pets." + NewLine + "No exceptions.", "Lights out at ten." }, Host.Get<List<string>>(trigger, "readLines"));
+        Assert.Equal(new[] { "Dorm rules.", "No pets." + NewLine + "No exceptions." + NewLine + "Not even fish.", "Lights out at ten." }, Host.Get<List<string>>(trigger, "readLines"));
         var lines = new List<int>();
         for (int i = 0; i < 3; i++) { trigger.Interact(null); lines.Add(Host.Get<int>(trigger, "CurrentLine")); }
         Assert.Equal(new[] { 1, 2, 0 }, lines);
