@@ -81,8 +81,8 @@ public class AISystem : MonoBehaviour
     MoveToPosition(startPosition, AIMoveList[0].Speed);
 
     // Exact equality works because MoveTowards lands exactly on the target once it is within one
-    // step.
-    if (transform.position == startPosition)
+    // step. Only x and y are compared, since the moves set z to 0.
+    if ((Vector2)transform.position == (Vector2)startPosition)
     {
       moveNumber = 0;
       TimeElapsed = 0;
@@ -105,6 +105,7 @@ public class AISystem : MonoBehaviour
         myAnimator.SetBool("Idle", true);
         myAnimator.SetBool("Walk", false);
         myAnimator.SetBool("Reach", false);
+        myAnimator.SetBool("Run", false);
       }
       else if (AIMoveList[moveNumber].myAction == AIControl.Action.Walk)
       {

@@ -32,7 +32,8 @@ public class AttachRope : MonoBehaviour
         Singleton<DialogueSystem.DialogueUIMgr>.Instance.EnableCutsceneUI(true);
         PauseGame.Paused = false;
         Singleton<CameraMgr>.Instance.SmoothDistortionEffect(1.2f);
-        instantiatedMonster = Instantiate(stringMonster, transform.position + new Vector3(0, 0.75f, 0), Quaternion.identity);
+        if (stringMonster != null)
+            instantiatedMonster = Instantiate(stringMonster, transform.position + new Vector3(0, 0.75f, 0), Quaternion.identity);
         player = GameObject.FindGameObjectWithTag("Player");
         GetComponent<BoxCollider2D>().isTrigger = false;
 

@@ -25,6 +25,7 @@ public class CellphoneManager : MonoBehaviour
 
     void OnEnable()
     {
+        DialogueSystem.DialogueUIMgr.Instance.CutsceneEventHandler -= OnCutscene;
         DialogueSystem.DialogueUIMgr.Instance.CutsceneEventHandler += OnCutscene;
     }
 
@@ -36,7 +37,7 @@ public class CellphoneManager : MonoBehaviour
     void Update()
     {
         Debug.Log("Pause: "+PauseGame.Paused);
-        Debug.Log("DKey: " + Player.GetComponent<CharacterMovement>().disableKey);
+        if (Player != null) Debug.Log("DKey: " + Player.GetComponent<CharacterMovement>().disableKey);
         Debug.Log("CS Active "+isCutsceneActive);
 
         if (Player != null && GameManager.Instance.currentControlledChar == GameManager.Instance.m_Kana)

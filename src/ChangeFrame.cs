@@ -91,13 +91,14 @@ public class ChangeFrame : BaseUI
         uiCanvas.ShowPrompt(promptType, true);
 
         m_cellphone = FindObjectOfType<CellphoneManager>().gameObject;
+        m_eventSystem = FindObjectOfType<EventSystem>();
     }
 
     private void Update()
     {
         if (isActive)
         {
-            if (Input.GetKeyDown(KeyCode.E) || Input.GetKeyDown(KeyCode.Joystick1Button0))
+            if (Input.GetKeyDown(m_actionKey) || Input.GetKeyDown(m_actionPad))
             {
                 m_pressCount++;
                 if (m_pressCount > 1 && m_pressCount <= 2)

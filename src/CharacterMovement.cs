@@ -132,6 +132,8 @@ public class CharacterMovement : MonoBehaviour
     public void PullingBack()
     {
         disableKey = true;
+        if (!IsFacingRight && sightCollider != null)
+            sightCollider.transform.Rotate(0, 180, 0);
         IsFacingRight = true;
     }
 

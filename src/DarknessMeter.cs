@@ -58,6 +58,7 @@ public class DarknessMeter : MonoBehaviour
         if (isStartNightmare)
         {
             Invoke("StartDarkness", 1f);
+            isStartNightmare = false;
         }
     }
 
@@ -82,7 +83,7 @@ public class DarknessMeter : MonoBehaviour
     {
         if (Life == 3)
         {
-            if (Insults[Life] != null && Insults.Count != 0)
+            if (Insults.Count > Life && Insults[Life] != null)
                 LeanTween.alphaText(Insults[Life], 1, 2);
             fire.transform.localScale = new Vector2(0.5f, 0.5f);
             Light[Life - 1].SetActive(false);
@@ -92,7 +93,7 @@ public class DarknessMeter : MonoBehaviour
         }
         else if (Life == 2)
         {
-            if (Insults[Life] != null && Insults.Count != 0)
+            if (Insults.Count > Life && Insults[Life] != null)
                 LeanTween.alphaText(Insults[Life], 1, 2);
             fire.transform.localScale = new Vector2(0.4f, 0.4f);
             Light[Life - 1].SetActive(false);
@@ -102,7 +103,7 @@ public class DarknessMeter : MonoBehaviour
         }
         else if (Life == 1)
         {
-            if (Insults[Life] != null && Insults.Count != 0)
+            if (Insults.Count > Life && Insults[Life] != null)
                 LeanTween.alphaText(Insults[Life], 1, 2);
             fire.transform.localScale = new Vector2(0.2f, 0.2f);
             Invoke("DimLight", 2f);
@@ -111,7 +112,7 @@ public class DarknessMeter : MonoBehaviour
         }
         else if (Life == 0)
         {
-            if (Insults[Life] != null && Insults.Count != 0)
+            if (Insults.Count > Life && Insults[Life] != null)
                 LeanTween.alphaText(Insults[Life], 1, 2);
             fire.transform.localScale = new Vector2(0f, 0f);
             LeanTween.moveLocal(Darkness, new Vector2(0.075f, -0.045f), 2);

@@ -102,7 +102,7 @@ public class DialogueConvo : MonoBehaviour
             {
                 if (lines[index].Contains("*"))
                 {
-                    if (!lines[index + 1].Contains("*"))
+                    if (index + 1 >= lines.Count || !lines[index + 1].Contains("*"))
                     {
                         m_writeLine = false;
                     }
@@ -125,8 +125,8 @@ public class DialogueConvo : MonoBehaviour
     {
         currentIndex = lines.IndexOf("~" + label);
         m_writeLine = true;
-        PrintLines(currentIndex + 1);
         m_ui.DeleteButtons();
+        PrintLines(currentIndex + 1);
     }
 
     #endregion

@@ -46,7 +46,8 @@ public class Diaryx : MonoBehaviour, IInteractable
 
     public void Interact(Interactor source)
     {
-        InitDiaryLog();
+        if (m_diaryLog == null)
+            InitDiaryLog();
         InitChoices();
         m_diaryUI.OpenDiary();
     }
@@ -61,6 +62,8 @@ public class Diaryx : MonoBehaviour, IInteractable
     {
         m_diaryChoices = new List<StringGroup>();
         int id = 0;
+        if (m_setID.Count == 0)
+            return;
         foreach (string str in m_setID[id].StringList)
         {
             m_diaryChoices.Add(new StringGroup(Singleton<FileReader>.Instance.GetLines(str, "/diarychoices.txt")));

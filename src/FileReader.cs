@@ -126,7 +126,7 @@ public class FileReader : Singleton<FileReader>
                 continue;
             }
 
-            else if (delimeter == ID && record.Contains(delimeter) == true)
+            else if (delimeter == ID && !startRecord && record.Contains(delimeter) == true)
             {
                 startRecord = true;
                 continue;
@@ -204,6 +204,7 @@ public class FileReader : Singleton<FileReader>
         StreamReader reader = new StreamReader(readPath + path);
 
         string text = reader.ReadToEnd();
+        reader.Close();
         if (text.Contains(blockID))
         {
             Debug.Log("found");

@@ -1,7 +1,7 @@
 using System.IO;
 using UnityEngine;
 
-public class FileWriter : Singleton<FileReader>
+public class FileWriter : Singleton<FileWriter>
 {
     private string readPath;
     public void Init()

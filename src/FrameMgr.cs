@@ -45,7 +45,7 @@ public class FrameMgr : Singleton<FrameMgr>
         if (m_activeSequence.sequenceID == string.Empty) { m_activeSequence = Sequence[0]; }
         else { m_activeSequence = Sequence.Where(s => s.sequenceID == m_activeSequence.sequenceID).FirstOrDefault(); }
 
-        if (m_activeFrame != null) { m_activeFrame = m_activeSequence.Frames[0].frame; }
+        if (m_activeFrame == null) { m_activeFrame = m_activeSequence.Frames[0].frame; }
 
         ChangeFrame(m_startingPoint);
 
@@ -56,7 +56,7 @@ public class FrameMgr : Singleton<FrameMgr>
     //Sets up the Frame Matrix's Target Variables for Transitions
     public void InitFrames()
     {
-        for (int r = 0; r < 3; r++) //NUMBER OF ROWS
+        for (int r = 0; r < frameMatrix.rows.Length; r++) //NUMBER OF ROWS
         {
             for (int i = 0; i < frameMatrix.rows[r].row.Length; i++)
             {
@@ -78,19 +78,19 @@ public class FrameMgr : Singleton<FrameMgr>
                             }
                             break;
                         case TransitionType.right:
-                            if (i + 1 < frameLength && sp.target == null)
+                            if (i + 1 < frameLength && frameMatrix.rows[r].row[i + 1] != null && sp.target == null)
                             {
                                 sp.target = frameMatrix.rows[r].row[i + 1].GetSpawnpoint(TransitionType.left);
                             }
                             break;
                         case TransitionType.up:
-                            if (r - 1 >= 0 && sp.target == null)
+                            if (r - 1 >= 0 && i < frameMatrix.rows[r - 1].row.Length && frameMatrix.rows[r - 1].row[i] != null && sp.target == null)
                             {
                                 sp.target = frameMatrix.rows[r - 1].row[i].GetSpawnpoint(TransitionType.down);
                             }
                             break;
                         case TransitionType.down:
-                            if (r + 1 < frameMatrix.rows.Length && sp.target == null)
+                            if (r + 1 < frameMatrix.rows.Length && i < frameMatrix.rows[r + 1].row.Length && frameMatrix.rows[r + 1].row[i] != null && sp.target == null)
                             {
                                 sp.target = frameMatrix.rows[r + 1].row[i].GetSpawnpoint(TransitionType.up);
                             }

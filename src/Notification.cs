@@ -52,6 +52,7 @@ public class Notification : Singleton<Notification>
             return;
         }
         DialogueSystem.DialogueMgr.Instance.SetFlagHandler += OnSetFlag;
+        x = true;
     }
 
     void InitSizes()

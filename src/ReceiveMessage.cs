@@ -8,7 +8,7 @@ public class ReceiveMessage : MonoBehaviour {
 
     void OnEnable()
     {
-        cellphone = FindObjectOfType<CellphoneManager>().gameObject;
+        cellphone = FindObjectOfType<CellphoneManager>(true).gameObject;
     }
 
     void OnTriggerEnter2D(Collider2D other)

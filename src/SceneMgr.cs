@@ -25,7 +25,7 @@ public class SceneMgr : Singleton<SceneMgr>
 
     public void NextFrame()
     {
-        if (m_currentIndex < spawnPoints.Count - 1)
+        if (m_currentIndex < spawnPoints.Count - 2)
         {
             if (m_currentIndex % 2 != 0)
             {

@@ -53,6 +53,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : class => (T)(object)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => Host.Find(type).FirstOrDefault();
+        public static T FindObjectOfType<T>(bool includeInactive) where T : class => (T)(object)Host.Find(typeof(T), includeInactive).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : class => Host.Find(typeof(T)).Cast<T>().ToArray();
         public static Object[] FindObjectsOfType(Type type)
         {

@@ -96,8 +96,11 @@ public class CorePlayTests : TestBase
         Play.Do("LeftShift+RightArrow 1");
         Assert.False(kana.IsRunning);
 
+        var sight = kana.sightCollider = new GameObject("Kana.Sight");
+        Play.Do("LeftArrow 0.02");
         float before = Play.KanaAt.x;
         kana.PullingBack();
+        Assert.Equal(1, System.Math.Abs(sight.transform.rotation.w), 3); // facing right again
         Play.Do("RightArrow 1");
         float pulled = Play.KanaAt.x;
         Assert.True(pulled < before);
@@ -275,7 +278,10 @@ public class CorePlayTests : TestBase
         var matrix = Host.Get<FrameData>(FrameMgr.Instance, "frameMatrix");
         matrix.rows[0].row = new[] { attic.GetComponentInParent<Frame>() };
         matrix.rows[1].row = new[] { hatch.GetComponentInParent<Frame>() };
+        var edge = Spawn<SpawnPoint>("Edge", 80, TransitionType.right);
+        matrix.rows[2].row = new[] { edge.GetComponentInParent<Frame>(), null };
         FrameMgr.Instance.InitFrames();
+        Assert.Null(edge.target);
         Assert.Same(hatch, attic.target);
         Assert.Same(attic, hatch.target);
 
@@ -410,7 +416,7 @@ public class CorePlayTests : TestBase
         var fader = new GameObject("Fader").AddComponent<Image>();
         scenes.GetComponent<Fader>().img = fader;
         var points = new List<Transform>();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 6; i++)
         {
             points.Add(new GameObject("Spawn" + i).transform);
             points[i].position = new Vector3(i * 10, -4.114f);
@@ -438,6 +444,9 @@ public class CorePlayTests : TestBase
         Step(() => scenes.LoadFrame(3), 30);
         Step(() => { Zone<ChangeSceneTrigger>(30, out _); Host.Step(); }, 40);
         Assert.Equal(4, scenes.m_currentIndex);
+        next.Interact(null); // the last pair has no next
+        Host.Run(2);
+        Assert.True(movement.enabled && kana.transform.position.x == 40);
     }
 
     [Fact]

@@ -72,6 +72,7 @@ public class DialogueFlagTests : TestBase
         Host.Run(0.2f);
         Assert.Equal(("Sure, I will.", "Maybe later."), (Play.Text("Kana.Choice1"), Play.Text("Kana.Choice2")));
 
+        Tap(KeyCode.Alpha3); // two choices only
         Tap(KeyCode.Alpha2);
         Assert.Equal("I'm too tired for that.", Said("Kana"));
         Tap(KeyCode.E);

@@ -127,9 +127,6 @@ public class FrameMenuAndStoryTests : TestBase
         bus.gameObject.AddComponent<BusScript>();
         var stop = Build<ChangeFrame>(c => { c.m_menuType = MenuType.BusStop; c.canvasGroup = Bed.canvasGroup; c.m_target = Spawn("Hallway.Left");
             c.m_busTargetLocation = Spawn("DormRoom.Right").transform; Host.Set(c, "Bus", bus.gameObject); });
-        // As the frame's layers reload at the start, handing it the event system.
-        stop.gameObject.SetActive(false);
-        stop.gameObject.SetActive(true);
         Use();
         Host.Tap(KeyCode.E);
         Assert.Equal("BusMove", bus.CurrentState);

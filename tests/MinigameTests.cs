@@ -71,7 +71,7 @@ public class MinigameTests : TestBase
         var lights = Enumerable.Range(0, 3).Select(i => Make("Light" + i, 0, 0, 0, typeof(SpriteRenderer))).ToList();
         var momo = Set(Host.Named("Momo").AddComponent<Interactor>(), ("m_prompt", Make("Momo.Prompt")));
         var meter = Set(kana.AddComponent<DarknessMeter>(), ("Darkness", Make("Darkness")), ("fire", Make("Fire", 0, 0, 0, typeof(SpriteRenderer))),
-            ("Light", lights.ToArray()), ("Insults", Enumerable.Range(0, 4).Select(i => Make("Insult" + i).AddComponent<Text>().rectTransform).ToList()),
+            ("Light", lights.ToArray()), ("Insults", Enumerable.Range(0, 3).Select(i => Make("Insult" + i).AddComponent<Text>().rectTransform).ToList()),
             ("Life", 4), ("m_momo", momo), ("m_target", Play.Get<SpawnPoint>("DormRoom.BedSide")));
         var blob = Host.Prefab(Blob());
         var spawner = Set(Make("BlobSpawner").AddComponent<SpawnBlob>(), ("Blob", new[] { blob, blob, blob }), ("timeSpawn", 1), ("xOffset", 2), ("blobGoal", 100));

@@ -85,12 +85,15 @@ public class PhoneTests : TestBase
         Play.Do("J", "UpArrow 0.1");
         Assert.Equal(0, text.anchoredPosition.y);
         Play.Do("Escape");
+        var phone = Host.Named("Cellphone");
+        phone.SetActive(false); // the zone wakes while the phone is off
         var zone = new GameObject("Message.Long");
         zone.transform.position = Play.KanaAt;
         zone.AddComponent<BoxCollider2D>().isTrigger = true;
         var message = zone.AddComponent<ReceiveMessage>();
         message.Sender = "Momo";
         message.Message = "Bring the plates from your room, and the rice cooker if you can carry it. Rin is making curry.";
+        phone.SetActive(true);
         Play.Do("wait 0.1", "J", "UpArrow 0.1");
         Assert.Equal(25, text.anchoredPosition.y);
         Play.Do("DownArrow 0.06");
@@ -182,8 +185,11 @@ public class PhoneTests : TestBase
         Host.Run(1.5f);
         Assert.Equal(300, panel.anchoredPosition.x);
 
+        Notification.Instance.ClearNotifs();
         DialogueMgr.Instance.AddToDictionary("notif", "Dinner at seven");
         Assert.Equal("Dinner at seven", Notice);
+        Host.Run(3);
+        Assert.Equal(300, panel.anchoredPosition.x); // shown once
         Assert.Equal(0, Host.ExceptionCount);
     }
 }

@@ -40,6 +40,7 @@ public class ScriptedCharacterTests : TestBase
     public void J34_CharacterWaitsWalksEachStepWhenStartedAndLoopsBack()
     {
         var npc = Npc((1, 2, 2), (0.5f, -1, 4));
+        npc.transform.position = new Vector3(0, 0, 1); // placed in front, at z 1
         Host.Run(1.5f);
         Assert.Equal(0, X(npc));
 

@@ -71,6 +71,7 @@ public class TextDialogueTests : TestBase
         diary.WriteToDiary("Momo made tea.");
         diary.WriteToDiary("Tea is good.");
         diary.EndLog();
+        diary.Interact(null); // every set used: the log stays as written
         page.LoadText(diary.GetDiaryLog());
         Assert.EndsWith("Met Momo.\n\nToo tired to unpack.\nTomorrow, then.\n\nMomo made tea.\nTea is good.\n\n", text.text);
         Assert.Empty(choices);
@@ -114,6 +115,10 @@ public class TextDialogueTests : TestBase
         Assert.Equal("Tea or coffee?", message.text);
 
         choices[1].Click();
+        Host.Step();
+        choices = buttons.GetComponentsInChildren<Button>();
+        Assert.Equal(new[] { "Sugar, please.", "Black." }, choices.Select(b => b.GetComponentInChildren<Text>().text));
+        choices[0].Click();
         Host.Step();
         Assert.Equal(("Coffee it is.", 0), (message.text, buttons.transform.childCount));
         Space();

@@ -112,7 +112,7 @@ namespace DialogueSystem
 				}
 
 				// if a choice has been selected
-				if(index >= 0)
+				if(index >= 0 && index < choices.Count)
 				{
 					// advance the node based on the choice
 					Singleton<DialogueMgr>.Instance.SetNextNode(choices[index]);
