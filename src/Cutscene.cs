@@ -15,7 +15,7 @@ public class Cutscene : MonoBehaviour
         if(begin && actionState == ActionState.standby)
         {
             begin = false;
-            StartCoroutine(PC());
+            StartCoroutine(PlayActions());
         }
     }
 
@@ -38,7 +38,7 @@ public class Cutscene : MonoBehaviour
         }
     }
 
-    IEnumerator PC()
+    IEnumerator PlayActions()
     {
         
         actionState = ActionState.inProgress;

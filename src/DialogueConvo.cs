@@ -69,16 +69,16 @@ public class DialogueConvo : MonoBehaviour
         if(index != 0)
         {
             string temp = lines[index];
-            List<string> m_toDelete = new List<string>();
+            List<string> toDelete = new List<string>();
             for (int i = 0; i < index; i++)
             {
-                m_toDelete.Add(lines[i]);
+                toDelete.Add(lines[i]);
             }
-            foreach(string str in m_toDelete)
+            foreach(string str in toDelete)
             {
                 lines.Remove(str);
             }
-            m_toDelete.Clear();
+            toDelete.Clear();
             index = 0;
         }
 

@@ -3,19 +3,19 @@ using UnityEngine;
 
 public class FileWriter : Singleton<FileWriter>
 {
-    private string readPath;
+    private string writePath;
     public void Init()
     {
-        readPath = Application.dataPath + "/Dialogue/";
+        writePath = Application.dataPath + "/Dialogue/";
     }
 
     public void ClearTextFile(string path)
     {
-        File.WriteAllText(readPath + path, string.Empty);
+        File.WriteAllText(writePath + path, string.Empty);
     }
     public void WriteLine(string text, string path)
     {
-        StreamWriter writer = new StreamWriter(readPath + path, true);
+        StreamWriter writer = new StreamWriter(writePath + path, true);
         writer.WriteLine(text);
         writer.Close();
     }

@@ -61,7 +61,7 @@ public class FrameMgr : Singleton<FrameMgr>
             for (int i = 0; i < frameMatrix.rows[r].row.Length; i++)
             {
                 Frame frame = frameMatrix.rows[r].row[i];
-                int frameLength = frameMatrix.rows[r].row.Length;
+                int rowLength = frameMatrix.rows[r].row.Length;
 
                 if (frame == null) { break; }
 
@@ -78,7 +78,7 @@ public class FrameMgr : Singleton<FrameMgr>
                             }
                             break;
                         case TransitionType.right:
-                            if (i + 1 < frameLength && frameMatrix.rows[r].row[i + 1] != null && sp.target == null)
+                            if (i + 1 < rowLength && frameMatrix.rows[r].row[i + 1] != null && sp.target == null)
                             {
                                 sp.target = frameMatrix.rows[r].row[i + 1].GetSpawnpoint(TransitionType.left);
                             }

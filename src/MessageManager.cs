@@ -23,7 +23,7 @@ public class MessageManager : MonoBehaviour
     [SerializeField]
     private List<Messenger> MessengerList = null;
 
-    int count;
+    int senderIndex;
     [SerializeField]
     int sendercount;
     [SerializeField]
@@ -60,7 +60,7 @@ public class MessageManager : MonoBehaviour
 
             if (m.Sender == MessengerList[i].Sender)
             {
-                count = i;
+                senderIndex = i;
                 breakOut = true;
                 break;
             }
@@ -68,7 +68,7 @@ public class MessageManager : MonoBehaviour
 
         if (breakOut)
         {
-            MessengerList[count].Messages.Add(message);
+            MessengerList[senderIndex].Messages.Add(message);
         }
         else if(!breakOut)
         {

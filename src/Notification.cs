@@ -32,7 +32,7 @@ public class Notification : Singleton<Notification>
     private List<string> tempList = default;
     bool isCoroutineRunning = false;
 
-    private bool x = default;
+    private bool isSubscribed = default;
 
     // Start is called before the first frame update
     void Start()
@@ -47,12 +47,12 @@ public class Notification : Singleton<Notification>
         m_textBox.text = string.Empty;
         isCoroutineRunning = false;
 
-        if(x) //If There's a problem with this script, check this first, this was added for when we transition between our current states of the game (corn fields and cabin)
+        if(isSubscribed) //If There's a problem with this script, check this first, this was added for when we transition between our current states of the game (corn fields and cabin)
         {
             return;
         }
         DialogueSystem.DialogueMgr.Instance.SetFlagHandler += OnSetFlag;
-        x = true;
+        isSubscribed = true;
     }
 
     void InitSizes()

@@ -17,7 +17,7 @@ public class PortalDisabler : MonoBehaviour
         {
             return;
         }
-        Singleton<DialogueMgr>.Instance.SetFlagHandler += DoSomething;
+        Singleton<DialogueMgr>.Instance.SetFlagHandler += OnSetFlag;
         Singleton<FrameMgr>.Instance.ChangeSequenceEvent += OnChangeSequence;
         subscribed = true;
     }
@@ -32,7 +32,7 @@ public class PortalDisabler : MonoBehaviour
         Init();
     }
 
-    void DoSomething(FlagEventArgs e)
+    void OnSetFlag(FlagEventArgs e)
     {
         if (flagName == e.Name)
         {

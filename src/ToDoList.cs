@@ -21,7 +21,7 @@ public class ToDoListManager : MonoBehaviour {
 
     RectTransform todoRectTrans;
 
-    bool x;
+    bool isSubscribed;
 
     [SerializeField]
     float scrollSpeed;
@@ -108,11 +108,11 @@ public class ToDoListManager : MonoBehaviour {
 
     void OnEnable()
     {
-        if (x)
+        if (isSubscribed)
             return;
         DialogueMgr.Instance.SetFlagHandler += OnSetFlag;
         FrameMgr.Instance.ChangeSequenceEvent += OnChangeSequence;
-        x = true;
+        isSubscribed = true;
     }
 
     void OnSetFlag(FlagEventArgs e)

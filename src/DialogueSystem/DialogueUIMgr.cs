@@ -140,9 +140,9 @@ namespace DialogueSystem
 		private void PrintLine()
 		{
 			// remove previous line
-			var temp = Singleton<DialogueMgr>.Instance.GetCurrentNode();
+			var previousNode = Singleton<DialogueMgr>.Instance.GetCurrentNode();
 			DialogueUI value; // for out
-			if(temp != null && uiDictioanary.TryGetValue(temp.name, out value))
+			if(previousNode != null && uiDictioanary.TryGetValue(previousNode.name, out value))
 				value.ClearText();
 
 			// print line
@@ -154,21 +154,21 @@ namespace DialogueSystem
 
 			var text = (Text)node;
 
-            bool choices;
+            bool hasChoices;
 			if(text.hasChoices())
 			{
-                choices = true;
+                hasChoices = true;
 				Invoke("PrintChoices", PRINT_LINE_TIMER / 2.0f);
 			}
             else
             {
-                choices = false;
+                hasChoices = false;
             }
 
 			if(uiDictioanary.TryGetValue(node.name, out value))
 			{
 				if(uiDictioanary[text.name].gameObject.activeSelf)
-					uiDictioanary[text.name].WriteLine(text.value, choices);
+					uiDictioanary[text.name].WriteLine(text.value, hasChoices);
 			}
 			else
 			{
@@ -191,11 +191,11 @@ namespace DialogueSystem
 				return;
 
 			// add nodes to the list based on the node that it goes to
-			foreach(string e in node.choices)
+			foreach(string choiceID in node.choices)
 			{
-				var temp = ((Choice)Singleton<DialogueMgr>.Instance.GetNode(e));
-				choices.Add(e);
-				uiDictioanary[key].WriteChoice(temp.choiceText);
+				var choiceNode = ((Choice)Singleton<DialogueMgr>.Instance.GetNode(choiceID));
+				choices.Add(choiceID);
+				uiDictioanary[key].WriteChoice(choiceNode.choiceText);
 			}
 		}
 
@@ -233,15 +233,15 @@ namespace DialogueSystem
 			ClearDialogues();
 
 			// find all interactable dialogues in the scene
-			var gameObj = FindObjectsOfType(typeof(DialogueUI)) as DialogueUI[];
+			var dialogueUIs = FindObjectsOfType(typeof(DialogueUI)) as DialogueUI[];
 
 			// find the gameObject of the currently playing character
 			DialogueUI controlChar = Singleton<GameManager>.Instance.currentControlledChar.GetComponent<DialogueUI>();
 
 			// add them to a list
 			AddToList(controlChar);
-			foreach(var i in gameObj)
-				AddToList(i);
+			foreach(var dialogueUI in dialogueUIs)
+				AddToList(dialogueUI);
 
 			// Initialize the start of the dialogue
 			if(!m_isUIActive)
@@ -253,8 +253,8 @@ namespace DialogueSystem
 			}
 			else // if it's not, that means we're going to a new dialogue
 			{
-				var root = Singleton<DialogueMgr>.Instance.GetCurrentNode();
-				if(root == null)
+				var currentNode = Singleton<DialogueMgr>.Instance.GetCurrentNode();
+				if(currentNode == null)
 				{
 					uiDictioanary.Clear();
 					ClearDialogues();
