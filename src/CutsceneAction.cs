@@ -77,11 +77,7 @@ public class CutsceneAction
             {
                 case ActionType.cinematicPanning:
                     activeCam = CameraMgr.Instance.m_activeCamera;
-                    yield return new WaitUntil(() =>
-                    {
-                        bool waitUntil = true;
-                        return CameraMgr.Instance.isFinishedPanning == waitUntil;
-                    });
+                    yield return new WaitUntil(() => CameraMgr.Instance.isFinishedPanning);
                     EndAction();
                     break;
             }
@@ -119,12 +115,7 @@ public class CutsceneAction
             if(m_actionType == ActionType.cinematicFade)
             {
                 activeCam = CameraMgr.Instance.m_activeCamera;
-                yield return new WaitUntil(() =>
-                {
-                    bool waitUntil = true;
-                    return CameraMgr.Instance.isFinished == waitUntil;
-
-                });
+                yield return new WaitUntil(() => CameraMgr.Instance.isFinished);
                 TransitionMgr.Instance.PlayFadeIn();
                 EndAction();
             }

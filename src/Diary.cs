@@ -67,9 +67,7 @@ public class Diary : MonoBehaviour
 
     public DiaryEntry GetDiaryChoices()
     {
-        DiaryEntry paper = m_choiceList.Log[0];
-
-        return paper;
+        return m_choiceList.Log[0];
     }
 
     public void WriteEntry(string entryID)

@@ -61,10 +61,9 @@ public class Diaryx : MonoBehaviour, IInteractable
     private void InitChoices()
     {
         m_diaryChoices = new List<StringGroup>();
-        int id = 0;
         if (m_setID.Count == 0)
             return;
-        foreach (string str in m_setID[id].StringList)
+        foreach (string str in m_setID[0].StringList)
         {
             m_diaryChoices.Add(new StringGroup(Singleton<FileReader>.Instance.GetLines(str, "/diarychoices.txt")));
         }

@@ -28,18 +28,18 @@ public class FlagEventArgs : EventArgs
     public FlagEventArgs(string name, string value)
     {
         Name = name;
-        s_Value = value as string;
+        s_Value = value;
     }
 
     public FlagEventArgs(string name, int value)
     {
         Name = name;
-        i_Value = (int)value;
+        i_Value = value;
     }
 
     public FlagEventArgs(string name, bool value)
     {
         Name = name;
-        b_Value = (bool)value;
+        b_Value = value;
     }
 }

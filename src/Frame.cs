@@ -25,9 +25,7 @@ public class Frame : MonoBehaviour
 
     public SpawnPoint GetSpawnpoint(TransitionType type) {
 
-        SpawnPoint spawnpoint = spawnpointList.Find(sp => sp.m_transitionType == type);
-
-        return spawnpoint;
+        return spawnpointList.Find(sp => sp.m_transitionType == type);
     }
 
     public void LoadLayer(LayerType layerType)

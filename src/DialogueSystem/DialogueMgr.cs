@@ -203,8 +203,7 @@ namespace DialogueSystem
         {
             if (flagDictionary.TryGetValue(branch.variable, out object value))
             {
-                string nextId = branch.getNextId(value.ToString());
-                return nextId;
+                return branch.getNextId(value.ToString());
             }
             return branch.getNextId("_default");
         }
