@@ -29,7 +29,7 @@ public abstract partial class Dialogue : MonoBehaviour
         if (latestBlockID != m_blockID)
         {
             m_blockID = latestBlockID;
-            m_lines = FileReader.Instance.GetLines(m_objectID, m_blockID, "/dialogues.txt");
+            m_lines = FileReader.Instance.GetLines(m_objectID, m_blockID, Constants.DialogueTextPath);
         }
     }
 

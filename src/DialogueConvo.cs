@@ -51,7 +51,7 @@ public class DialogueConvo : MonoBehaviour
             return;
 
         m_blockID = DialogueMgrold.Instance.CurrentBlockID;
-        lines = FileReader.Instance.GetBlock(m_blockID, objectID, "/dialogchoices.txt");
+        lines = FileReader.Instance.GetBlock(m_blockID, objectID, Constants.DialogChoicesPath);
 
         if (lines.Count <= 0)
         {

@@ -55,7 +55,7 @@ public class Diaryx : MonoBehaviour, IInteractable
     private void InitDiaryLog()
     {
         Singleton<FileReader>.Instance.Init();
-        m_diaryLog = Singleton<FileReader>.Instance.GetBlock(delimiter, "/diarylog.txt");
+        m_diaryLog = Singleton<FileReader>.Instance.GetBlock(delimiter, Constants.DiaryLogPath);
     }
 
     private void InitChoices()
@@ -65,7 +65,7 @@ public class Diaryx : MonoBehaviour, IInteractable
             return;
         foreach (string str in m_setID[0].StringList)
         {
-            m_diaryChoices.Add(new StringGroup(Singleton<FileReader>.Instance.GetLines(str, "/diarychoices.txt")));
+            m_diaryChoices.Add(new StringGroup(Singleton<FileReader>.Instance.GetLines(str, Constants.DiaryChoicesPath)));
         }
     }
 

@@ -35,7 +35,7 @@ public class TriggerObject : MonoBehaviour, IInteractable
     void Start()
     {
         Singleton<FileReader>.Instance.Init();
-        readLines = Singleton<FileReader>.Instance.GetLines(m_ID, "/testDialogue.txt");
+        readLines = Singleton<FileReader>.Instance.GetLines(m_ID, Constants.DialogTestPath);
 
         rend = GetComponent<SpriteRenderer>();
         originalMat = rend.material;
