@@ -15,7 +15,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J03_StartNewGameSetsUpDay19ExitQuitsTempZoneSwaps()
+    public void StartNewGameSetsUpDay19ExitQuitsTempZoneSwaps()
     {
         Play.Game();
         var menu = new GameObject("StartMenu").AddComponent<StartMenuManager>();
@@ -50,7 +50,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J04_KanaWalksRunsIdlesAndStopsWhenPaused()
+    public void KanaWalksRunsIdlesAndStopsWhenPaused()
     {
         Play.Day19();
         var animator = Play.Get<Animator>("Kana");
@@ -79,7 +79,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J04_LanternRunDisablerZoneAndPullingBack()
+    public void LanternRunDisablerZoneAndPullingBack()
     {
         Play.Day19();
         var kana = Play.Get<CharacterMovement>("Kana");
@@ -110,7 +110,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J05_FollowCameraTracksKanaWithinTheFrame()
+    public void FollowCameraTracksKanaWithinTheFrame()
     {
         Play.Day19();
         var camera = Play.Get<Camera>("FollowCamera");
@@ -124,7 +124,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J06_GreyTransitionCinematicPanAndFade()
+    public void GreyTransitionCinematicPanAndFade()
     {
         Play.Day19();
         var cameras = CameraMgr.Instance;
@@ -158,7 +158,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J06_GreyLimitFadeToBlackAndTheEffectSetters()
+    public void GreyLimitFadeToBlackAndTheEffectSetters()
     {
         Play.Day19();
         var cameras = CameraMgr.Instance;
@@ -202,7 +202,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J07_NewestInteractableInReachShowsItsPromptAndEUsesIt()
+    public void NewestInteractableInReachShowsItsPromptAndEUsesIt()
     {
         Play.Day19();
         var momoPrompt = Host.Named("Momo.InteractorPrompt");
@@ -240,7 +240,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J08_DormDoorLeadsToTheHallwayItsLayersCameraAndAmbience()
+    public void DormDoorLeadsToTheHallwayItsLayersCameraAndAmbience()
     {
         Play.Day19();
         Play.Do("LeftShift+RightArrow 5");
@@ -261,7 +261,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J08_TwoRowMatrixLinksUpAndDownAndATriggeredSpawnMovesOnEntry()
+    public void TwoRowMatrixLinksUpAndDownAndATriggeredSpawnMovesOnEntry()
     {
         Play.Day19();
         T Spawn<T>(string frame, float x, TransitionType type) where T : SpawnPoint
@@ -292,7 +292,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J09_DeactivatorZonePutsABlockerOnTheDoorAndTheActivatorRemovesIt()
+    public void DeactivatorZonePutsABlockerOnTheDoorAndTheActivatorRemovesIt()
     {
         Play.Day19();
         // A blocker prefab as the inspector makes it: a speaker with its bubble and a location zone.
@@ -331,7 +331,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J09_BlockerDeactivatorRemovesBlockersOnlyWhenItsConditionHolds()
+    public void BlockerDeactivatorRemovesBlockersOnlyWhenItsConditionHolds()
     {
         Play.Day19();
         var flags = DialogueSystem.DialogueMgr.Instance;
@@ -361,7 +361,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J10_NextSequenceDoorStartsDay20ClearsTheListAndShowsTheDay()
+    public void NextSequenceDoorStartsDay20ClearsTheListAndShowsTheDay()
     {
         Play.Day19();
         Play.Get<SpawnPoint>("DormRoom.Right").NextSequenceTarget = Play.Get<SpawnPoint>("Hallway.Left");
@@ -378,7 +378,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J11_FadeRequestsPlayOnceAndWaitWhileTheLastPanShows()
+    public void FadeRequestsPlayOnceAndWaitWhileTheLastPanShows()
     {
         Play.Game();
         Host.Run(6);
@@ -407,7 +407,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J12_FrameSteppingFadesAndMovesTheCharacter()
+    public void FrameSteppingFadesAndMovesTheCharacter()
     {
         var kana = new GameObject("Kana", typeof(Rigidbody2D), typeof(BoxCollider2D));
         var movement = kana.AddComponent<CharacterMovement>();
@@ -450,7 +450,7 @@ public class CorePlayTests : TestBase
     }
 
     [Fact]
-    public void J13_CheatConsoleJumpsToATypedSequence()
+    public void CheatConsoleJumpsToATypedSequence()
     {
         Play.Day19();
         new GameObject("Cheat").AddComponent<Cheat>();

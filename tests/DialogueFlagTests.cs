@@ -56,7 +56,7 @@ public class DialogueFlagTests : TestBase
     }
 
     [Fact]
-    public void J15_MomosConversationRunsItsLinesChoicesFlagsAndBranch()
+    public void MomosConversationRunsItsLinesChoicesFlagsAndBranch()
     {
         Play.Day19();
         Play.Do("RightArrow 3");
@@ -92,7 +92,7 @@ public class DialogueFlagTests : TestBase
     }
 
     [Fact]
-    public void J15_BranchTakesDefaultOtherwiseAndAMissingJsonEndsAtOnce()
+    public void BranchTakesDefaultOtherwiseAndAMissingJsonEndsAtOnce()
     {
         Play.Day19();
         var dialogue = DialogueMgr.Instance;
@@ -116,7 +116,7 @@ public class DialogueFlagTests : TestBase
     }
 
     [Fact]
-    public void J16_DialogueTriggerStartsMomosDialogueAsStatic()
+    public void DialogueTriggerStartsMomosDialogueAsStatic()
     {
         Play.Day19();
         var momo = Play.Get<DialogueUI>("Momo");
@@ -128,7 +128,7 @@ public class DialogueFlagTests : TestBase
     }
 
     [Fact]
-    public void J17_WalkingToTheBedSetsFlagsAndBedFields()
+    public void WalkingToTheBedSetsFlagsAndBedFields()
     {
         Play.Day19();
         var bed = Play.Get<ChangeFrame>("Bed");
@@ -151,7 +151,7 @@ public class DialogueFlagTests : TestBase
     }
 
     [Fact]
-    public void J17_EachFlagSetterKindSetsItsOwnFlagsAndTurnsOffButBridge()
+    public void EachFlagSetterKindSetsItsOwnFlagsAndTurnsOffButBridge()
     {
         Play.Day19();
         var kinds = new Dictionary<FlagSetterType, string>
@@ -193,7 +193,7 @@ public class DialogueFlagTests : TestBase
     }
 
     [Fact]
-    public void J17_J18_ConditionsWaitForQuestOneOrTheirFlagValue()
+    public void ConditionsWaitForQuestOneOrTheirFlagValue()
     {
         Play.Day19();
         var bed = Play.Get<ChangeFrame>("Bed");
@@ -219,7 +219,7 @@ public class DialogueFlagTests : TestBase
     }
 
     [Fact]
-    public void J18_AnActivatedNpcWalksThroughItsZonesAndFadesAway()
+    public void AnActivatedNpcWalksThroughItsZonesAndFadesAway()
     {
         Play.Day19();
         var npc = new GameObject("Ian", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer));
@@ -248,7 +248,7 @@ public class DialogueFlagTests : TestBase
     }
 
     [Fact]
-    public void J18_PortalFollowsItsFlagAndANewDayResetsIt()
+    public void PortalFollowsItsFlagAndANewDayResetsIt()
     {
         Play.Day19();
         var portal = Thing("Portal").AddComponent<PortalDisabler>();
@@ -271,7 +271,7 @@ public class DialogueFlagTests : TestBase
     }
 
     [Fact]
-    public void J18_SentObjectAppearsAfterTheKnock()
+    public void SentObjectAppearsAfterTheKnock()
     {
         Play.Day19();
         bool Playing(string sound) => AudioMgr2.Instance.m_SFXAudios.First(data => data.SFXName == sound).source.isPlaying;
@@ -297,7 +297,7 @@ public class DialogueFlagTests : TestBase
     }
 
     [Fact]
-    public void J18_SwitchPassesControlAndCameraToItsCharacter()
+    public void SwitchPassesControlAndCameraToItsCharacter()
     {
         Play.Day19();
         var momo = new GameObject("MomoPlayable", typeof(Rigidbody2D));
@@ -333,7 +333,7 @@ public class DialogueFlagTests : TestBase
     }
 
     [Fact]
-    public void J19_CutscenePansTalksAndFadesInTurn()
+    public void CutscenePansTalksAndFadesInTurn()
     {
         Play.Day19();
         var momo = Play.Get<DialogueUI>("Momo");

@@ -21,7 +21,7 @@ public class DiaryTests : TestBase
     static string Arrows() => (Shown("Diary.LeftArrow") ? "<" : "") + (Shown("Diary.RightArrow") ? ">" : "");
 
     [Fact]
-    public void J26_DeskWritesTheChosenEntryAndShowsIt()
+    public void DeskWritesTheChosenEntryAndShowsIt()
     {
         Quest(1);
         Play.Do("E");

@@ -5,7 +5,7 @@ using DialogueSystem;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The frame menu (J20) and story scenes (J21), built into the game scene on Day 19.</summary>
+/// <summary>The frame menu and story scenes, built into the game scene on Day 19.</summary>
 public class FrameMenuAndStoryTests : TestBase
 {
     const float Floor = -4.114f;
@@ -94,7 +94,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J20_DormBedCancelsOrSleepsToTheNextDayOnlyAtItsQuest()
+    public void DormBedCancelsOrSleepsToTheNextDayOnlyAtItsQuest()
     {
         Day19();
         UseBed(MenuType.DormBed, 0);
@@ -120,7 +120,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J20_BusStopBringsTheBusThenChangesFrame()
+    public void BusStopBringsTheBusThenChangesFrame()
     {
         Day19();
         var bus = Thing(true).AddComponent<Animator>();
@@ -137,7 +137,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J20_ClassroomOnDay20GoesToClassWithItsLayers()
+    public void ClassroomOnDay20GoesToClassWithItsLayers()
     {
         Day19();
         FrameMgr.Instance.ChangeSequence("Day20");
@@ -152,7 +152,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J20_NapLoadsItsLayersThenClearsTheQuest()
+    public void NapLoadsItsLayersThenClearsTheQuest()
     {
         Day19();
         Bed.m_layersList.Add(Day20Layer);
@@ -167,7 +167,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J20_NightmareGoesToTheNightmareThenChangesFrame()
+    public void NightmareGoesToTheNightmareThenChangesFrame()
     {
         Day19();
         Place(GameTransitionType.Nightmare);
@@ -182,7 +182,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J21_BoxSceneUnpacksTheBox()
+    public void BoxSceneUnpacksTheBox()
     {
         var cut = Day19();
         var kana = Play.Get<Animator>("Kana");
@@ -204,7 +204,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J21_BookCutsceneReachesThenShowsTheString()
+    public void BookCutsceneReachesThenShowsTheString()
     {
         Day19();
         var book = Build<BookCutscene>(b => { b.gameObject.AddComponent<SpriteRenderer>(); b.StringObj = Thing(true); b.StringActivator = Thing(true); b.Convo = Thing(true); });
@@ -215,7 +215,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J21_ConfrontationSceneeBringsMomoInThenTheNextDay()
+    public void ConfrontationSceneeBringsMomoInThenTheNextDay()
     {
         var cut = Day19();
         var momo = Play.Get<DialogueUI>("Momo");
@@ -232,7 +232,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J21_CrumblingTransitionTriggerStartsTheFallingGame()
+    public void CrumblingTransitionTriggerStartsTheFallingGame()
     {
         var cut = Day19();
         var debris = new[] { 1, 2 }.Select(_ => Host.Set(Thing().AddComponent<DebrisSpawning>(), "maxSpawnTime", 3f)).ToList();
@@ -252,7 +252,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J21_DiaryNightmareTriggerWakesIntoTheNextDay()
+    public void DiaryNightmareTriggerWakesIntoTheNextDay()
     {
         Day19();
         Build<DiaryNightmareTrigger>(d => d.m_target = Spawn("DormRoom.BedSide"));
@@ -267,7 +267,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J21_DocksCutSceneShowsItsFrameUntilTheQuest()
+    public void DocksCutSceneShowsItsFrameUntilTheQuest()
     {
         var cut = Day19();
         var dock = Thing(true).AddComponent<BoxCollider2D>();
@@ -284,7 +284,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J21_FDay14DiaryScenePhotoThenMomo()
+    public void FDay14DiaryScenePhotoThenMomo()
     {
         var cut = Day19();
         var photo = Thing(true).AddComponent<Animator>();
@@ -304,7 +304,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J21_FDay20EatFoodSceneSitsToEatThenLeaves()
+    public void FDay20EatFoodSceneSitsToEatThenLeaves()
     {
         var cut = Day19();
         var kana = Play.Get<Animator>("Kana");
@@ -327,7 +327,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J21_FDay6KnockKnockKnocksThenBeginsItsCutscene()
+    public void FDay6KnockKnockKnocksThenBeginsItsCutscene()
     {
         var cut = Day19();
         cut.gameObject.SetActive(false);
@@ -339,7 +339,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J21_FDay6SceneAndFDay7SceneSwitchCharacterAndFrame()
+    public void FDay6SceneAndFDay7SceneSwitchCharacterAndFrame()
     {
         Day19();
         var momo = MomoInteractor();
@@ -361,7 +361,7 @@ public class FrameMenuAndStoryTests : TestBase
     }
 
     [Fact]
-    public void J21_FreshAirSceneChangesLayersThenGreysAndFreesKana()
+    public void FreshAirSceneChangesLayersThenGreysAndFreesKana()
     {
         var cut = Day19();
         Flags(0, "FreshAir");

@@ -5,7 +5,7 @@ using Xunit;
 public class GameSceneTests : TestBase
 {
     [Fact]
-    public void J01_AnyKeyOnTheTitleLoadsTheGameScene()
+    public void AnyKeyOnTheTitleLoadsTheGameScene()
     {
         GameScene.Register();
         Host.LoadScene(0);
@@ -20,7 +20,7 @@ public class GameSceneTests : TestBase
     }
 
     [Fact]
-    public void J02_OpeningPansEachFrameThenTitleThenDay19()
+    public void OpeningPansEachFrameThenTitleThenDay19()
     {
         Play.Game();
         var audio = AudioMgr2.Instance;

@@ -4,7 +4,7 @@ using Xunit;
 public class InputManagerTests : TestBase
 {
     [Fact]
-    public void J14_DefaultsSavedKeysRebindingAndUnknownActions()
+    public void DefaultsSavedKeysRebindingAndUnknownActions()
     {
         PlayerPrefs.SetString("RunKey", "RightShift");
         var input = new GameObject("InputManager").AddComponent<InputManager>();

@@ -64,7 +64,7 @@ public class MinigameTests : TestBase
     }
 
     [Fact]
-    public void J31_LampStartsTheNightmareUntilTheBlobsPutTheLightOut()
+    public void LampStartsTheNightmareUntilTheBlobsPutTheLightOut()
     {
         var kana = Day19();
         Lantern(kana, 2, 1.5f);
@@ -135,7 +135,7 @@ public class MinigameTests : TestBase
     }
 
     [Fact]
-    public void J32_RopesDragKanaBackUntilTheRingGameCutsThemAll()
+    public void RopesDragKanaBackUntilTheRingGameCutsThemAll()
     {
         var kana = Day19();
         FrameMgr.Instance.ChangeFrame(Play.Get<Frame>("DormRoom")); // as the opening's pan leaves it
@@ -203,7 +203,7 @@ public class MinigameTests : TestBase
     }
 
     [Fact]
-    public void J33_CrumblingStartsTheDebrisThatCostsLivesUntilTheWakeUp()
+    public void CrumblingStartsTheDebrisThatCostsLivesUntilTheWakeUp()
     {
         Play.Day19();
         DialogueMgr.Instance.AddToDictionary("Crumble", 0);

@@ -16,7 +16,7 @@ public class PhoneTests : TestBase
     }
 
     [Fact]
-    public void J22_JShowsMessagesKShowsToDoEscapeHidesThePhone()
+    public void JShowsMessagesKShowsToDoEscapeHidesThePhone()
     {
         Play.Day19();
         Host.Named("Phone.NewMessageMarker").SetActive(true);
@@ -69,7 +69,7 @@ public class PhoneTests : TestBase
     }
 
     [Fact]
-    public void J23_WalkingIntoMessagesDeliversThemAndLongOnesScroll()
+    public void WalkingIntoMessagesDeliversThemAndLongOnesScroll()
     {
         Play.Day19();
         FrameMgr.Instance.ChangeSequence(Play.Get<SpawnPoint>("Hallway.Left"));
@@ -132,7 +132,7 @@ public class PhoneTests : TestBase
     }
 
     [Fact]
-    public void J24_TodoFlagAddsAQuestATrueFlagTicksItANewDayClearsIt()
+    public void TodoFlagAddsAQuestATrueFlagTicksItANewDayClearsIt()
     {
         Play.Day19();
         DialogueMgr.Instance.AddToDictionary("todo", "Write in my diary");
@@ -171,7 +171,7 @@ public class PhoneTests : TestBase
     }
 
     [Fact]
-    public void J25_NoticesShowInTurnThenThePanelSlidesOut()
+    public void NoticesShowInTurnThenThePanelSlidesOut()
     {
         Play.Day19();
         var panel = (RectTransform)Host.Named("NoticePanel").transform;

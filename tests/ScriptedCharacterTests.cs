@@ -37,7 +37,7 @@ public class ScriptedCharacterTests : TestBase
     static float X(Component c) => c.transform.position.x;
 
     [Fact]
-    public void J34_CharacterWaitsWalksEachStepWhenStartedAndLoopsBack()
+    public void CharacterWaitsWalksEachStepWhenStartedAndLoopsBack()
     {
         var npc = Npc((1, 2, 2), (0.5f, -1, 4));
         npc.transform.position = new Vector3(0, 0, 1); // placed in front, at z 1

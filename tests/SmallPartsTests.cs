@@ -13,7 +13,7 @@ public class SmallPartsTests : TestBase
     }
 
     [Fact]
-    public void J36_CoatFaderLightIconsAndEmptyScriptsWork()
+    public void CoatFaderLightIconsAndEmptyScriptsWork()
     {
         var coat = new GameObject("Coat").AddComponent<HeavyCoat>();
         var fader = Caption(1).gameObject.AddComponent<TextFader>();

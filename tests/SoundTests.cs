@@ -26,7 +26,7 @@ public class SoundTests : TestBase
     }
 
     [Fact]
-    public void J35_TriggersPlayTheirEffectOrMusicOnceAndTheDoorSounds()
+    public void TriggersPlayTheirEffectOrMusicOnceAndTheDoorSounds()
     {
         var audio = Audio("DoorSFX");
         var effect = Trigger(AudioTriggerType.SFX, "DoorSFX", 0);

@@ -5,7 +5,7 @@ using DialogueSystem;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J21's story scripts from GraveScene on, each built into the running Day 19 scene.</summary>
+/// <summary>The story scripts from GraveScene on, each built into the running Day 19 scene.</summary>
 public class StoryScenesLaterTests : TestBase
 {
     static string Fade => Play.Get<Animator>("ScreenFader").CurrentState;
@@ -74,7 +74,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_GraveSceneHandsMomoBackToKanaAtOnePm()
+    public void GraveSceneHandsMomoBackToKanaAtOnePm()
     {
         Play.Day19();
         var momo = Momo();
@@ -102,7 +102,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_HallwayCutSceneSetsTheLayersAndMovesOnAfterFiveSeconds()
+    public void HallwayCutSceneSetsTheLayersAndMovesOnAfterFiveSeconds()
     {
         Play.Day19();
         Build<HallwayCutScene>("m_target", Spot("Hallway.Left"), "m_layers", Layers(LayerType.S_Day20));
@@ -116,7 +116,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_RestaurantSeatsKanaForTheMealAndLeavesAfterIt()
+    public void RestaurantSeatsKanaForTheMealAndLeavesAfterIt()
     {
         Play.Day19();
         var cutscene = NewCutscene();
@@ -149,7 +149,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_StumbleTriggerTearsUpThenWakesMomoIntoTheNextDay()
+    public void StumbleTriggerTearsUpThenWakesMomoIntoTheNextDay()
     {
         Play.Day19();
         Cutscene kanaCutscene = NewCutscene(), tearCutscene = NewCutscene();
@@ -185,7 +185,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_TearFaderFadesTheTearOnVanishOrWhenWalkedInto()
+    public void TearFaderFadesTheTearOnVanishOrWhenWalkedInto()
     {
         Play.Day19();
         Animator walkedTear = Animated("Tear"), vanishTear = Animated("Tear2");
@@ -205,7 +205,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_WakeUpTriggerWakesKanaIntoTheNextDay()
+    public void WakeUpTriggerWakesKanaIntoTheNextDay()
     {
         Play.Day19();
         var wake = Build<WakeUpTrigger>("Cellphone", Phone, "m_target", Spot("DormRoom.BedSide"));
@@ -217,7 +217,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_WDay10ClimbAndWDay11NightmareFallThenWakeIntoTheNextDay()
+    public void WDay10ClimbAndWDay11NightmareFallThenWakeIntoTheNextDay()
     {
         Falls<WDay10Climb>(GameTransitionType.NightmareFalling);
         Falls<WDay11Nightmare>(GameTransitionType.NightmareFalling2);
@@ -238,7 +238,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_WDay3NightmareClimbFadesTheMonsterThenWakesKana()
+    public void WDay3NightmareClimbFadesTheMonsterThenWakesKana()
     {
         Play.Day19();
         var monster = Animated("Monster");
@@ -251,7 +251,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_WDay10DavidTalkChangesTheLayersOnceDavidHasTalked()
+    public void WDay10DavidTalkChangesTheLayersOnceDavidHasTalked()
     {
         Play.Day19();
         var talk = Build<WDay10DavidTalk>("m_layersList", Layers(LayerType.W_Day10));
@@ -265,7 +265,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_WDay11DocksSceneShowsTheFlashbacksThenTheNightmare()
+    public void WDay11DocksSceneShowsTheFlashbacksThenTheNightmare()
     {
         Play.Day19();
         Place(GameTransitionType.Nightmare);
@@ -293,7 +293,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_WDay11GraveSceneMovesOnAfterKanasGraveTalk()
+    public void WDay11GraveSceneMovesOnAfterKanasGraveTalk()
     {
         Play.Day19();
         var cutscene = NewCutscene();
@@ -312,7 +312,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_WDay1CleanSceneHandsBackToKanaInTheNextFrame()
+    public void WDay1CleanSceneHandsBackToKanaInTheNextFrame()
     {
         Play.Day19();
         var kana = Play.Get<Interactor>("Kana");
@@ -329,7 +329,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_WDay1DoorQuestIsLockedUntilKanaHasTheKeys()
+    public void WDay1DoorQuestIsLockedUntilKanaHasTheKeys()
     {
         Play.Day19();
         var audio = AudioMgr2.Instance;
@@ -350,7 +350,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_WDay25GoToPanningEndsOnTheEndingPan()
+    public void WDay25GoToPanningEndsOnTheEndingPan()
     {
         Play.Day19();
         var cameras = CameraMgr.Instance;
@@ -374,7 +374,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_WDay3DocksSceneSleepsIntoTheNightmare()
+    public void WDay3DocksSceneSleepsIntoTheNightmare()
     {
         Play.Day19();
         Place(GameTransitionType.Nightmare);
@@ -398,7 +398,7 @@ public class StoryScenesLaterTests : TestBase
     }
 
     [Fact]
-    public void J21_WDay3DormRoomSceneMovesOnThreeSecondsAfterTheConfrontation()
+    public void WDay3DormRoomSceneMovesOnThreeSecondsAfterTheConfrontation()
     {
         Play.Day19();
         Build<WDay3DormRoomScene>("m_target", Spot("Hallway.Left"), "m_layersList", Layers(LayerType.S_Day20));

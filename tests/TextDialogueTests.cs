@@ -39,7 +39,7 @@ public class TextDialogueTests : TestBase
     }
 
     [Fact]
-    public void J27_TextDiaryOpensWithItsLogAndChoicesAndWritesEntries()
+    public void TextDiaryOpensWithItsLogAndChoicesAndWritesEntries()
     {
         new GameObject("EventSystem", typeof(EventSystem));
         var menu = new GameObject("Menu");
@@ -79,7 +79,7 @@ public class TextDialogueTests : TestBase
     }
 
     [Fact]
-    public void J28_ConvoTriggerPlaysItsDaysBlockWithChoicesAndJumps()
+    public void ConvoTriggerPlaysItsDaysBlockWithChoicesAndJumps()
     {
         Play.Game();
         var buttonPrefab = Host.Prefab(new GameObject("Choice", typeof(Button)));
@@ -136,7 +136,7 @@ public class TextDialogueTests : TestBase
     }
 
     [Fact]
-    public void J29_InteractablesSayTheirDayLinesInTheirBoxes()
+    public void InteractablesSayTheirDayLinesInTheirBoxes()
     {
         DialogueMgrold.Instance.CurrentBlockID = "Day19";
         var (momo, momoText) = Speaker("Momo", false, true);
@@ -180,7 +180,7 @@ public class TextDialogueTests : TestBase
     }
 
     [Fact]
-    public void J29_TriggerObjectCyclesItsLinesAndFileWriterWritesAndClears()
+    public void TriggerObjectCyclesItsLinesAndFileWriterWritesAndClears()
     {
         var sign = new GameObject("Sign");
         var plain = new Material();
@@ -201,20 +201,20 @@ public class TextDialogueTests : TestBase
         Assert.Same(plain, renderer.material);
 
         writer.Init();
-        var file = Path.Combine(Application.dataPath, "Dialogue", "J29 writer.txt");
+        var file = Path.Combine(Application.dataPath, "Dialogue", "writer test.txt");
         try
         {
-            writer.WriteLine("one", "J29 writer.txt");
-            writer.WriteLine("two", "J29 writer.txt");
+            writer.WriteLine("one", "writer test.txt");
+            writer.WriteLine("two", "writer test.txt");
             Assert.Equal("one" + NewLine + "two" + NewLine, File.ReadAllText(file));
-            writer.ClearTextFile("J29 writer.txt");
+            writer.ClearTextFile("writer test.txt");
             Assert.Equal("", File.ReadAllText(file));
         }
         finally { File.Delete(file); }
     }
 
     [Fact]
-    public void J30_NodeViewerLogsDay1NodesOnePerSpace()
+    public void NodeViewerLogsDay1NodesOnePerSpace()
     {
         new GameObject("DialogueUIMgr").AddComponent<DialogueSystem.DialogueUIMgr>();
         // Stands in for the prompts (BaseUI) that hear every dialogue begin in the game.
